@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker type for furniture; it adds nothing to BeansObject.
+/// </summary>
+public class Furniture : BeansObject {
+}

@@ -1,0 +1,90 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Turns a coffee in a cup into a café au lait and an espresso into a cappuccino.
+/// </summary>
+public class MilkMachine : Machine
+{
+    public int CapuchinnoCosts = 12;
+    private int ResourceCosts;
+    private LiquidEnum ToCreate;
+    public int CafeAuLaitCosts = 8;
+
+    protected override void BtnStart(GameButton Button)
+    {
+        base.BtnStart(Button);
+
+        if(State == MachineState.Ready)
+        {
+            // ResourceCosts is never set in this class, so it stays 0 and this check always
+            // passes.
+            if (HasResource(ResourceCosts))
+            {
+                StartCoroutine(DoMachine());
+            }
+            else
+            {
+                GameController.DoNotification(new Notification("Not enough resources", NotificationType.Message, 5, 0.8f));
+            }
+        }
+        else
+        {
+            GameController.DoNotification(new Notification("We didn't start", NotificationType.Message, 5, 0.8f));
+        }
+
+    }
+
+    protected override IEnumerator DoMachine()
+    {
+        SetState(MachineState.Working);
+
+        LockItems(true);
+
+        //Process here
+        float waitTime = 10;
+
+        // Each cup that holds liquid is converted and charged separately; a point without a cup
+        // still shows the hint.
+        foreach (Point Point in Pointz)
+        {
+            if(Point.Item != null)
+            {
+                if(Point.Item.GetComponent<CupNormal>() != null && Point.Item.GetComponent<CupNormal>().CurrentLiquid != LiquidEnum.Empty)
+                {
+                    var Liquid = Point.Item.GetComponent<CupNormal>().CurrentLiquid;
+
+                    if(Liquid == LiquidEnum.Coffee)
+                    {
+                        ToCreate = LiquidEnum.CafeAuLait;
+                    }else if(Liquid == LiquidEnum.Espresso)
+                    {
+                        // Any other liquid keeps the previous ToCreate, or the default value on
+                        // the first run.
+                        ToCreate = LiquidEnum.Capuccino;
+                    }
+
+                    GameController.DoNotification(new Notification("Started " + ToCreate.ToString(), NotificationType.Message, 5, 0.8f));
+
+                    //Machine get success
+                    Point.Item.GetComponent<BeansObject>().DoLiquid(ToCreate);
+                    BuildStats.Contents = BuildStats.Contents - ResourceCosts;
+                    ResourceDisplay.SetLevel(BuildStats.Contents);
+                }
+                else
+                {
+                    GameController.DoNotification(new Notification("Did you place a cup of coffee?", NotificationType.Message, 5, 0.8f));
+                }
+
+            }
+        }
+
+        yield return new WaitForSeconds(waitTime);
+        //End of process
+
+        LockItems(false);
+        SetState(MachineState.Done);
+    }
+
+}
