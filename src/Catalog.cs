@@ -8,20 +8,8 @@ using UnityEngine.Networking;
 using UnityEngine.Rendering;
 using UnityEngine.UI;
 
-public enum BuildType { Door, Wall, GroundObject, Window };
-public enum ItemEnum { Empty, Cup, ServeTab }
 public enum CupLidEnum {
 	Standard, Circa, Basic, Oranza
-}
-public enum TableItemEnum {
-	Empty, Cocktail, NormalCup, CupLid, Water, BarBeans, CoffeePuck,
-	CookieLarge, Cookie
-}
-public enum GroundItemEnum {
-	Empty, WaterA, WaterB, WaterC, Oracocktail, Mocktail
-}
-public enum WallItemEnum {
-	Empty, Door, ColaTank
 }
 public enum MaterialEnum {
 	Empty, Clear, Wood, Stone, Pearl, Leather, Furniture

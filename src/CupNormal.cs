@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum LiquidEnum { Empty, Water, Cola, Oracocktail, Circacktail, Wine};
-
 public class CupNormal : Item {
 	public LiquidEnum CurrentLiquid;
 	private bool IsSteaming = false;

@@ -4,12 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Order of states is the order a customer moves through; Leaving returns the NPC to its normal
-/// pattern.
-/// </summary>
-public enum CustomerState { Spawned, New, Ordering, Waiting, Received, Consuming, Leaving, Dead };
-
 public class Customer : NPC {
 	public GameObject[] Charmodels;
 

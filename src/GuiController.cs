@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class GuiController : MonoBehaviour {
 
 	private GameController GM;
-	private PlayerController Player;
+	private Player Player;
 	int cntOne;
 	int cntTwo;
 	int cntThree;
@@ -26,7 +26,7 @@ public class GuiController : MonoBehaviour {
 
 	void Start () {
 		GM = this.GetComponent<GameController>();
-		Player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerController>();
+		Player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
 		
 		size = new Vector2(width, height);
 	}
@@ -50,8 +50,8 @@ public class GuiController : MonoBehaviour {
 			AddWindowUI(9, new Vector2(width, (height * 3)), "Paused");
 		}else{
 			AddSimpleUI(2, size, "XP: " + GM.Game.Status.XP);
-			if (Player && Player.holdObj) {
-				if (Player.iLookAtSomething) {
+			if (Player && Player.HoldObj) {
+				if (!string.IsNullOrEmpty(Player.LMB)) {
 					AddSimpleUI(2, size, "LMB - Interact item with");
 				}
 				AddSimpleUI(2, size, "RMB - Drop Item [Hold = Throw]");

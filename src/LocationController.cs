@@ -285,7 +285,7 @@ public class LocationController : MonoBehaviour
 
             // This reads the stored GroundStats, not ObjectStats. Outside Init the two are the
             // same because Location was just updated.
-            if (Location.GroundStats.Item != ItemEnum.Nothing)
+            if (Location.GroundStats.Item != ItemEnum.Empty)
             {
                 //Spawn Items
                 StartCoroutine(SpawnItems());

@@ -1,14 +1,14 @@
 using UnityEngine;
 
 public class grabAndInteractFix : MonoBehaviour {
-    PlayerController player;
+    Player player;
     LayerMask interactable;
     LayerMask objInteraction;
 
     // Use this for initialization
     void Start () {
-        // Needs a Player-tagged object with a PlayerController when Start runs.
-        player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerController>();
+        // Needs a Player-tagged object with a Player when Start runs.
+        player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
         interactable = LayerMask.NameToLayer("Interactable");
         objInteraction = LayerMask.NameToLayer("objInteractions");
     }
@@ -17,7 +17,7 @@ public class grabAndInteractFix : MonoBehaviour {
 	void Update () {
         // Rechecked each frame, so this object sits in objInteractions only while something is
         // held.
-        if (player.holdObj) {
+        if (player.HoldObj) {
             gameObject.layer = objInteraction;
         }
         else {

@@ -62,8 +62,8 @@ public class objController : MonoBehaviour {
 
 			if (rootObject) {
 
-				if (rootObject.GetComponent<PlayerController> ()) {
-					rootObject.GetComponent<PlayerController> ().holdObj = gameObject;
+				if (rootObject.GetComponent<Player> ()) {
+					rootObject.GetComponent<Player> ().HoldObj = gameObject;
 
 				} else if (rootObject.GetComponent<npcController> ()) {
 					rootObject.GetComponent<npcController> ().holdObj = gameObject;
@@ -87,7 +87,7 @@ public class objController : MonoBehaviour {
 				state = "heldTool";
 			} else {
 				if (rootObject) {
-					if (rootObject.GetComponent<PlayerController> ()) {
+					if (rootObject.GetComponent<Player> ()) {
 						state = "heldItem";
 					}
 
@@ -211,8 +211,8 @@ public class objController : MonoBehaviour {
 			// holders are not cleared here.
 			if (lastState == "heldTool" || lastState == "heldItem") {
 				if (rootObject) {
-					if (rootObject.GetComponent<PlayerController> ()) {
-						rootObject.GetComponent<PlayerController> ().holdObj = null;
+					if (rootObject.GetComponent<Player> ()) {
+						rootObject.GetComponent<Player> ().HoldObj = null;
 						rootObject = null;
 					}
 				}
@@ -257,8 +257,8 @@ public class objController : MonoBehaviour {
 		}
 
 		//Nested to check if the parent is a PlayerController type or an NPC Type
-		if (rootObject.GetComponent<PlayerController> ()) {
-			rootObject.GetComponent<PlayerController> ().holdObj = null;
+		if (rootObject.GetComponent<Player> ()) {
+			rootObject.GetComponent<Player> ().HoldObj = null;
 		} else if (rootObject.GetComponent<npcController> ()) {
 			rootObject.GetComponent<npcController> ().holdObj = null;
 		}
@@ -284,8 +284,8 @@ public class objController : MonoBehaviour {
 		GetComponent<Rigidbody> ().AddForce (transform.forward * -1f * force);
 
 		//Nested to check if the parent is a PlayerController type or an NPC Type
-		if (rootObject.GetComponent<PlayerController> ()) {
-			rootObject.GetComponent<PlayerController> ().holdObj = null;
+		if (rootObject.GetComponent<Player> ()) {
+			rootObject.GetComponent<Player> ().HoldObj = null;
 		} else if (rootObject.GetComponent<npcController> ()) {
 			rootObject.GetComponent<npcController> ().holdObj = null;
 		}

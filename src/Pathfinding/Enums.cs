@@ -113,14 +113,6 @@ public enum MachineState {
     Off, Ready, Working, Error, Done
 }
 
-public enum MaterialEnum {
-    Default, WoodBasic, WoodLight, WoodDark
-}
-
-
-public enum NPCState {
-    Retarding, Customer, Despawning, Pattern
-}
 
 public delegate void NodeDelegate(Pathfinding.GraphNode node);
 
@@ -171,10 +163,6 @@ public enum PatternLocations {
     Home, Town, Off, Bed, Waking, Special
 }
 
-public enum PatternState {
-    WanderHome, WanderTown, WanderOff, Sleeping, Waking, Special, Spawned
-}
-
 /// <summary>
 /// UIPlayerPref uses each member's name as its PlayerPrefs key. Renaming a member means values
 /// saved under the old name are no longer found.
@@ -220,6 +208,10 @@ public enum TimeType {
 
 public enum WallItemEnum {
     Empty, Clock, BarTop, Dispenser, WallShelf
+}
+
+public enum Weekdays {
+    Monday, Tuesday, Wednesday, Thursday, Friday, Saturday, Sunday
 }
 
 public enum ZoneNameEnum {

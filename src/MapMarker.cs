@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Marker component with no behaviour of its own.
 /// </summary>
-public class LocationPoint : MonoBehaviour
+public class MapMarker : MonoBehaviour
 {
+    public PatternLocations Type;
 }
