@@ -227,8 +227,8 @@ public class BeansObject : MonoBehaviour {
 
 	/// <summary>
 	/// The package comes from the first non-null of the ground, table and wall items, falling back
-	/// to the catalog's master package. The spawned copy inherits BuildStats. This object itself is
-	/// left in place.
+	/// to the catalog's master package. The spawned copy inherits BuildStats. This object is taken
+	/// off its location first.
 	/// </summary>
 	public GameObject DeBuild(){
 		GameObject NewThing = null;
@@ -244,8 +244,16 @@ public class BeansObject : MonoBehaviour {
 
 		} else if (TableItem != null) {
 			NewThing = TableItem.Objects.Package;
+			if (!Location.RemoveTable ()) {
+				print ("Cannot debuild");
+				return null;
+			}
 		} else if (WallItem != null) {
 			NewThing = WallItem.Objects.Package;
+			if (!Location.RemoveWall ()) {
+				print ("Cannot debuild");
+				return null;
+			}
 		}
 		if (!NewThing) {
 			NewThing = GM.Catalog.Master.Package;

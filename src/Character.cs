@@ -72,13 +72,12 @@ public class Character : MonoBehaviour {
 			);
 		}
 		else {
-			// The horizontal offset is multiplied by HoldDistance twice, so a distance of 2 puts
-			// the object 4 units ahead.
+			// The object is held HoldDistance ahead of the character and 1.5 up.
 			HoldPos = transform.position + new Vector3(
 				transform.forward.x * (HoldDistance),
 				0,
 				transform.forward.z * (HoldDistance)
-			) * HoldDistance + new Vector3 (0, 1.5f, 0);
+			) + new Vector3 (0, 1.5f, 0);
 		}
 
 

@@ -126,8 +126,8 @@ public class Customer : NPC {
 							Popup.ShowOrder(Order);
 							Patience = UnityEngine.Random.Range(50f, 80f);
 							CustomerState = CustomerState.Waiting;
-							// The order is checked every two seconds from now until accepted;
-							// leaving without acceptance does not cancel it here.
+							// The order is checked every two seconds from now until accepted or
+							// the customer leaves.
 							InvokeRepeating("CheckOrder", 0, 2);
 							break;
 						case CustomerState.Waiting:
@@ -164,6 +164,7 @@ public class Customer : NPC {
 			BarIndicator.Activate(false);
 		}
 		Popup.Hide();
+		CancelInvoke("CheckOrder");
 		NPCState = NPCState.Pattern;
 		DoState (true);
 	}
@@ -220,8 +221,8 @@ public class Customer : NPC {
 				}
 			}
 			else { // Not a serve tab? Check if it's equal!
-				// A single item with a multi-item order passes this check unchecked.
-				if (Order.OrderItems.Length == 1 && BarItem.GetComponent<Item>().ItemName != Order.OrderItems[0].Name) {
+				// A single item satisfies only a one-item order of that item.
+				if (Order.OrderItems.Length != 1 || BarItem.GetComponent<Item>().ItemName != Order.OrderItems[0].Name) {
 					return;
 				}
 			}

@@ -49,10 +49,10 @@ public class GameController : MonoBehaviour {
 		nowTime = Time.realtimeSinceStartup ;
 
 		if (State.DebugLoad == false) {
-			// A null load keeps the inspector Game data; the rating array is then left as it was
-			// serialized.
+			// A null load keeps the inspector Game data and sets up its rating array.
 			Game tGame = SaveLoad.Load ("savedGame", false);
 			if (tGame == null) {
+				Game.Status.InitRatingArray ();
 				DoNotification (new Notification ("Loaded Unity Editor Data", NotificationType.Message, 5.0f, 0.8f));
 			} else {
 				DoNotification (new Notification ("Loaded Save File", NotificationType.Message, 5.0f, 0.8f));

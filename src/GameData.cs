@@ -176,10 +176,10 @@ public class Status {
 			tRatingMultiplier += (80.0f);
 		}
 
-		// Each present group adds weight*avg and weight*100, so the result is
-		// sum(w*avg)/sum(w)/count. E.g. today 90 alone: 180/2/1 = 90; today 90 and yesterday 50:
-		// 260/3.6/2 = 36. With no ratings this is NaN, and RoundToInt's result is then clamped.
-		Rating = Mathf.Clamp ((Mathf.RoundToInt (((tRating / (tRatingMultiplier / 100.0f)) / tRatingType))), 0, 100);
+		// Each present group adds weight*avg and weight*100, so the result is the weighted mean
+		// sum(w*avg)/sum(w). E.g. today 90 alone: 180/2 = 90; today 90 and yesterday 50:
+		// 260/3.6 = 72. With no ratings this is NaN, and RoundToInt's result is then clamped.
+		Rating = Mathf.Clamp ((Mathf.RoundToInt ((tRating / (tRatingMultiplier / 100.0f)))), 0, 100);
 	}
 
 	private float CalcDaysAvg(int[] Offsets) {

@@ -113,7 +113,7 @@ public class GuiController : MonoBehaviour {
 	}
 
 	public void GetNotification (string type, string name) {
-
+		GameController.DoNotification (new Notification (type + ": " + name));
 	}
 
 	void DoNotification (Notification notification) {

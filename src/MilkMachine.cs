@@ -18,8 +18,7 @@ public class MilkMachine : Machine
 
         if(State == MachineState.Ready)
         {
-            // ResourceCosts is never set in this class, so it stays 0 and this check always
-            // passes.
+            // ResourceCosts holds the cost of the last product made, 0 before the first.
             if (HasResource(ResourceCosts))
             {
                 StartCoroutine(DoMachine());
@@ -58,11 +57,13 @@ public class MilkMachine : Machine
                     if(Liquid == LiquidEnum.Coffee)
                     {
                         ToCreate = LiquidEnum.CafeAuLait;
+                        ResourceCosts = CafeAuLaitCosts;
                     }else if(Liquid == LiquidEnum.Espresso)
                     {
                         // Any other liquid keeps the previous ToCreate, or the default value on
                         // the first run.
                         ToCreate = LiquidEnum.Capuccino;
+                        ResourceCosts = CapuchinnoCosts;
                     }
 
                     GameController.DoNotification(new Notification("Started " + ToCreate.ToString(), NotificationType.Message, 5, 0.8f));

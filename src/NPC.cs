@@ -213,10 +213,8 @@ public class NPC : Character
 
         int Hour = GM.State.GameTime.GetClockHour();
 
-        // The day lookup is overwritten, so only Schedule[0] is read; Activities is indexed by
-        // clock hour and holds 24 entries.
+        // Schedule is indexed by weekday; Activities by clock hour and holds 24 entries.
         int index = (int)GM.Game.Status.GetDay(0);
-        index = 0;
         if (LastHour != Hour || Reload)//Changed Hour OR has reloaded
         {
             LastHour = Hour;

@@ -12,7 +12,7 @@ public class UIShopState : UIBeans
     void Update()
     {
         //Reputation
-        float rating = GM.Game.Status.Rating / 20;
+        float rating = GM.Game.Status.Rating / 20f;
         foreach(var star in Stars)
         {
             // rating is more than whole star

@@ -86,7 +86,7 @@ namespace UnityEngine {
 				loading = false;
 			}
 			foreach (GameObject g in builtWhileLoading) {
-				foreach (Component c in g.components) Serialization.FillEmpty (c);
+				if (g.inScene) foreach (Component c in g.components) Serialization.FillEmpty (c);
 			}
 			builtWhileLoading.Clear ();
 			foreach (GameObject g in sceneObjects.ToArray ()) AwakeObject (g);
@@ -439,7 +439,7 @@ namespace UnityEngine {
 			return IsPlain (t) || (t.IsValueType && t.Namespace == "UnityEngine");
 		}
 		static bool IsElement (Type t) => !t.IsArray && !(t.IsGenericType && t.GetGenericTypeDefinition () == typeof (List<>)) && IsSerializable (t);
-		static bool IsPlain (Type t) => t.IsSerializable && !t.IsGenericType && !t.IsAbstract && t.Namespace?.StartsWith ("System") != true
+		static bool IsPlain (Type t) => t.IsSerializable && !t.IsArray && !t.IsEnum && !t.IsPrimitive && !t.IsGenericType && !t.IsAbstract && t.Namespace?.StartsWith ("System") != true
 			&& !typeof (Object).IsAssignableFrom (t) && !typeof (Delegate).IsAssignableFrom (t);
 		static bool IsList (Type t) => t.IsGenericType && t.GetGenericTypeDefinition () == typeof (List<>);
 
@@ -483,7 +483,7 @@ namespace UnityEngine {
 			foreach (FieldInfo f in Fields (target.GetType ())) {
 				Type t = f.FieldType;
 				object v = f.GetValue (target);
-				if (t.IsArray && t.GetElementType () is Type e && !typeof (Object).IsAssignableFrom (e)) {
+				if (t.IsArray && t.GetElementType () is Type e) {
 					if (v is null) f.SetValue (target, Array.CreateInstance (e, 0));
 					else if (IsPlain (e)) {
 						Array a = (Array)v;

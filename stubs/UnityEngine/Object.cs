@@ -94,6 +94,11 @@ namespace UnityEngine {
 			}
 			return null;
 		}
+		public T[] GetComponents<T> () {
+			List<T> found = new List<T> ();
+			foreach (Component c in components) if (!c.m_Destroyed && c is T t) found.Add (t);
+			return found.ToArray ();
+		}
 		public T GetComponentInChildren<T> (bool includeInactive = false) => (T)(object)GetComponentInChildren (typeof (T), includeInactive);
 		public Component GetComponentInChildren (Type t, bool includeInactive = false) {
 			List<Component> found = new List<Component> ();

@@ -143,24 +143,20 @@ namespace UnityEngine.UI {
 		[SerializeField] internal int m_Value;
 		public DropdownEvent onValueChanged = new DropdownEvent ();
 		public List<OptionData> options { get => m_Options; set => m_Options = value; }
-		/// <summary>The shown option's text.</summary>
-		public string captionText { get; private set; } = "";
 		public int value {
 			get => m_Value;
 			set {
 				int v = Mathf.Clamp (value, 0, m_Options.Count - 1);
 				if (m_Value == v) return;
 				m_Value = v;
-				RefreshShownValue ();
 				onValueChanged.Invoke (v);
 			}
 		}
 		public void ClearOptions () {
 			m_Options.Clear ();
 			m_Value = 0;
-			RefreshShownValue ();
 		}
-		public void RefreshShownValue () => captionText = m_Value < m_Options.Count ? m_Options[m_Value].text : "";
+		public void RefreshShownValue () { }
 	}
 
 	public class InputField : Selectable {

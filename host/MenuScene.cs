@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>Scene 0: the main menu.</summary>
+static class MenuScene {
+	public static void Build () {
+		Make.Obj ("EventSystem").AddComponent<EventSystem> ();
+		GameObject canvas = Make.Ui ("MenuCanvas", null);
+		canvas.AddComponent<Canvas> ();
+
+		eventController events = Make.Obj ("eventController").AddComponent<eventController> ();
+		Make.Btn ("Play", canvas.transform, "Play", events.loadGame, 0, 100);
+		Make.Btn ("Twitch", canvas.transform, "Twitch", events.TwitchUrl, -200, -300);
+		Make.Btn ("Twitter", canvas.transform, "Twitter", events.TwitterUrl, 0, -300);
+		Make.Btn ("Itch", canvas.transform, "itch.io", events.ItchUrl, 200, -300);
+
+		GameObject build = Make.Obj ("BuildControl", canvas.transform, tag: "BUILDCONTROL");
+		build.AddComponent<BuildControl> ();
+		build.AddComponent<BuildContoller> ().AlphaText = Make.Label ("BuildText", canvas.transform, "", 0, -450);
+
+		GameObject paralax = Make.Ui ("Paralax", canvas.transform);
+		Paralax p = paralax.AddComponent<Paralax> ();
+		p.Mid = Make.Ui ("Mid", paralax.transform);
+		p.Front = Make.Ui ("Front", paralax.transform);
+
+		GameObject cloud = Make.Obj ("Cloud");
+		cloud.AddComponent<MeshRenderer> ().sharedMaterial = Make.Mat ("cloud");
+		cloud.AddComponent<Cloud> ();
+		Make.Obj ("Clouds").AddComponent<Clouds> ().CloudArray = new[] { Make.Prefab (cloud) };
+	}
+}
