@@ -29,8 +29,8 @@ static class GameScene {
 		Resource ("BeanBag", ItemEnum.BeanBag, ResourceEnum.Beans).transform.position = new Vector3 (-2.5f, 0.2f, 1.5f);
 		Resource ("MilkCarton", ItemEnum.MilkCarton, ResourceEnum.Milk).transform.position = new Vector3 (-1.5f, 0.2f, 1.5f);
 		Player ();
-		Customer ("Customer Anna", -2, 1f);
-		Customer ("Customer Ben", 2, 0f);
+		Customer ("Anna", -2, 1f);
+		Customer ("Ben", 2, 0f);
 		Interface ();
 	}
 
@@ -102,7 +102,7 @@ static class GameScene {
 			},
 			GroundItems = new[] {
 				Ground (GroundItemEnum.Oven, Oven (), 50, true, ZoneNameEnum.Kitchen, ZoneNameEnum.WorkBar),
-				Ground (GroundItemEnum.Bar, Furniture ("Bar", new Vector3 (0, 0.5f, 0), new Vector3 (1, 1, 0.8f)), 20, false, ZoneNameEnum.WorkBar, ZoneNameEnum.CustomerBar, ZoneNameEnum.Kitchen),
+				Ground (GroundItemEnum.Bar, Furniture ("Bar", new Vector3 (0, 0.45f, 0), new Vector3 (1, 0.9f, 0.8f)), 20, false, ZoneNameEnum.WorkBar, ZoneNameEnum.CustomerBar, ZoneNameEnum.Kitchen),
 				Ground (GroundItemEnum.Table, Table (), 20, false, ZoneNameEnum.Restaurant),
 				Ground (GroundItemEnum.Block, Furniture ("Block", new Vector3 (0, 0.5f, 0), Vector3.one), 5, false, anywhere),
 				Ground (GroundItemEnum.ItemContainer, Furniture ("ItemContainer", new Vector3 (0, 0.4f, 0), new Vector3 (1, 0.8f, 1)), 10, false, ZoneNameEnum.WorkBar, ZoneNameEnum.Kitchen)
@@ -234,7 +234,7 @@ static class GameScene {
 			return m;
 		}
 		c.Ground = Marker ("GroundMarker", new Vector3 (0, 0.05f, 0), new Vector3 (1, 0.1f, 1));
-		c.Table = Marker ("TableMarker", new Vector3 (0, 1.05f, 0), new Vector3 (0.9f, 0.1f, 0.9f));
+		c.Table = Marker ("TableMarker", new Vector3 (0, 0.95f, 0), new Vector3 (0.9f, 0.1f, 0.9f));
 		c.Wall = Marker ("WallMarker", new Vector3 (0, 1.6f, 0.45f), new Vector3 (1, 1, 0.1f));
 		c.NPCLocation = Marker ("NPCLocation", new Vector3 (0, 0, -1.2f), new Vector3 (0.3f, 0.1f, 0.3f));
 		c.NPCWallLocation = Marker ("NPCWallLocation", new Vector3 (0, 0, 1.3f), new Vector3 (0.3f, 0.1f, 0.3f));
@@ -260,8 +260,8 @@ static class GameScene {
 	static GameObject BarTop () {
 		GameObject g = Make.Obj ("BarTop");
 		g.AddComponent<BarTop> ();
-		Make.Body (g, new Vector3 (0, 1.05f, 0), new Vector3 (1, 0.1f, 0.8f), "BlockRaycast");
-		Points (g.transform, new Vector3 (-0.3f, 1.2f, 0), new Vector3 (0, 1.2f, 0), new Vector3 (0.3f, 1.2f, 0));
+		Make.Body (g, new Vector3 (0, 0.95f, 0), new Vector3 (1, 0.1f, 0.8f), "BlockRaycast");
+		Points (g.transform, new Vector3 (-0.3f, 1.1f, 0), new Vector3 (0, 1.1f, 0), new Vector3 (0.3f, 1.1f, 0));
 		GameObject arrow = Make.Obj ("BarArrow", g.transform, new Vector3 (0, 1.6f, 0));
 		arrow.AddComponent<SpriteRenderer> ();
 		arrow.AddComponent<ArrowIndicator> ();
@@ -272,15 +272,15 @@ static class GameScene {
 		GameObject g = Make.Obj (name);
 		T machine = g.AddComponent<T> ();
 		machine.DefaultState = MachineState.Ready;
-		Make.Body (g, new Vector3 (0, 1.25f, 0.15f), new Vector3 (0.5f, 0.5f, 0.4f), "Interactable");
-		Points (g.transform, new Vector3 (0, 1.1f, -0.15f));
-		Button (name + "Start", g.transform, new Vector3 (0.15f, 1.52f, 0.05f), ButtonType.Start);
+		Make.Body (g, new Vector3 (0, 1.2f, 0.15f), new Vector3 (0.5f, 0.5f, 0.4f), "Interactable");
+		Points (g.transform, new Vector3 (0, 1.0f, -0.15f));
+		Button (name + "Start", g.transform, new Vector3 (0.15f, 1.47f, 0.05f), ButtonType.Start);
 		if (typeof (T) == typeof (CoffeeMachine)) {
-			Button (name + "Espresso", g.transform, new Vector3 (-0.15f, 1.52f, 0.05f), ButtonType.Decrease);
+			Button (name + "Espresso", g.transform, new Vector3 (-0.15f, 1.47f, 0.05f), ButtonType.Decrease);
 			machine.SND = new SoundPool { Running = Make.Sound (g.transform, "CoffeeRunning", 10) };
 		}
-		Light (g.transform, new Vector3 (0, 1.52f, 0.25f));
-		GameObject point = Make.Obj (name + "Resource", g.transform, new Vector3 (0.2f, 1.25f, 0.15f));
+		Light (g.transform, new Vector3 (0, 1.47f, 0.25f));
+		GameObject point = Make.Obj (name + "Resource", g.transform, new Vector3 (0.2f, 1.2f, 0.15f));
 		point.AddComponent<ResourcePoint> ().ResourceType = resource;
 		Level (point);
 		return g;
@@ -291,7 +291,7 @@ static class GameScene {
 		Computer pc = g.AddComponent<Computer> ();
 		pc.DefaultState = MachineState.Ready;
 		pc.InitialPCState = ComputerState.Shop;
-		Make.Body (g, new Vector3 (0, 1.3f, 0), new Vector3 (0.6f, 0.4f, 0.1f), "Screen");
+		Make.Body (g, new Vector3 (0, 1.2f, 0), new Vector3 (0.6f, 0.4f, 0.1f), "Screen");
 		pc.Mail = Make.Ui ("MailScreen", g.transform);
 		pc.Twitch = Make.Ui ("TwitchScreen", g.transform);
 		pc.Shop = Make.Ui ("ShopScreen", g.transform);
@@ -351,7 +351,7 @@ static class GameScene {
 	}
 
 	static void Customer (string name, float x, float chance) {
-		GameObject g = Make.Solid (name, null, new Vector3 (x, 0.5f, 12), Vector3.one, "NPC");
+		GameObject g = Make.Solid ("Customer " + name, null, new Vector3 (x, 0.9f, 12), new Vector3 (0.6f, 1.8f, 0.6f), "NPC");
 		g.tag = "Customer";
 		Customer customer = g.AddComponent<Customer> ();
 		g.AddComponent<NavMeshAgent> ();
@@ -361,13 +361,13 @@ static class GameScene {
 			model.SetActive (false);
 			return model;
 		}).ToArray ();
-		popupController popup = Make.Obj (name + " Order", g.transform, new Vector3 (0, 1.5f, 0)).AddComponent<popupController> ();
-		popup.Indicator = Make.Obj ("Patience", popup.transform, new Vector3 (0, 0.5f, 0));
+		popupController popup = Make.Obj (name + " Order", g.transform, new Vector3 (0, 0.6f, 0)).AddComponent<popupController> ();
+		popup.Indicator = Make.Obj (name + " Patience", popup.transform, new Vector3 (0, 0.2f, 0));
 		popup.Indicator.AddComponent<MeshRenderer> ();
 		popup.matGreen = Make.Mat ("patienceGreen");
 		popup.matOrange = Make.Mat ("patienceOrange");
 		popup.matRed = Make.Mat ("patienceRed");
-		GameObject arrow = Make.Obj (name + " Arrow", g.transform, new Vector3 (0, 1.2f, 0));
+		GameObject arrow = Make.Obj (name + " Arrow", g.transform, new Vector3 (0, 0.7f, 0));
 		arrow.AddComponent<SpriteRenderer> ();
 		arrow.AddComponent<ArrowIndicator> ();
 		NPCPattern pattern = new NPCPattern {
