@@ -57,4 +57,48 @@ public class JobTests : Play {
 		Do ("press Escape", "click Quit");
 		Assert.True (Engine.QuitRequested);
 	}
+
+	[Fact]
+	public void PlayerWalksCrouchesJumpsAndLooks () {
+		Start ();
+		Do ("wait 1", "hold Vertical 0.5");
+		Assert.InRange (Player.transform.position.z, 1, 2);
+		Input.SetButton ("Crouch", true);
+		Do ("hold Horizontal 0.5");
+		Assert.Equal (0.5f, Player.transform.localScale.y);
+		Assert.InRange (Player.transform.position.x, 0.7f, 1.2f);
+		Input.SetButton ("Crouch", false);
+		Do ("hold Jump 0.2");
+		Assert.True (Player.transform.position.y > 1);
+		Do ("wait 2");
+		Assert.Equal (0.5f, Player.transform.position.y, 2);
+		Do ("hold Mouse X 0.1 1");
+		Assert.Equal (42.5f, Player.transform.eulerAngles.y, 1);
+		Do ("press Escape", "click InvertYToggle", "set SensitivitySlider 0", "press Escape", "hold Mouse Y 0.1 1");
+		Assert.Equal (10, Camera.main.transform.localEulerAngles.x, 1);
+	}
+
+	[Fact]
+	public void ItemIsCarriedPutOnAFreePointAndFetched () {
+		Start ();
+		Player.transform.position = new Vector3 (1, 0.5f, 2);
+		Do ("wait 1", "look Cup", "press Fire1", "wait 0.3");
+		GameObject cup = Player.HoldObj;
+		Assert.Equal ("Cup(Clone)", cup.name);
+		Assert.Contains ("text RMBText: Drop / Throw [Hold]", Screen ());
+		Player.transform.position = new Vector3 (3, 0.5f, 2);
+		Do ("look BarTopBody", "hold Mouse ScrollWheel 0.1 1");
+		Assert.Equal (1.5f, Player.HoldDistance, 2);
+		Do ("press Fire1", "wait 0.3");
+		Assert.Null (Player.HoldObj);
+		BarTop bar = Spot (3, 3).WallObject.GetComponent<BarTop> ();
+		Assert.Same (cup, bar.Pointz[0].Item);
+		Do ("press Use", "wait 0.3");
+		Assert.Same (cup, Player.HoldObj);
+		Do ("hold Fire2 1", "wait 1");
+		Assert.Null (Player.HoldObj);
+		Assert.True (cup.GetComponent<Rigidbody> ().useGravity);
+		Do ("look BarTopBody", "press Fire1");
+		Assert.Contains ("Tried to interact without an holdobj", Log.ToString ());
+	}
 }
