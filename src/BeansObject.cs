@@ -168,7 +168,7 @@ public class BeansObject : MonoBehaviour {
 		print ("No get method set");
 	}
 
-	protected virtual void Steal(GameObject Other){
+	protected internal virtual void Steal(GameObject Other){
 		// Whatever is held is released first, then Other is taken.
 		print ("Stealing hype!");
 		Drop ();

@@ -48,7 +48,11 @@ public class Item : BeansObject {
 		}
 	}
 
-	protected override void Steal (GameObject Other) {
+	protected internal override void Steal (GameObject Other) {
+		// Taking an item off a machine's point tells the machine, so it resets.
+		if (Root.GetComponent<Point> () && Root.GetComponent<Point> ().Master is Machine) {
+			Root.GetComponent<Point> ().Master.Steal (Other);
+		}
 		Drop ();
 		Pickup (Other);
 	}

@@ -194,7 +194,7 @@ public class Machine : Interactable
     /// <summary>
     /// Taking an item from the machine aborts any brew or cooldown.
     /// </summary>
-    protected override void Steal(GameObject Other)
+    protected internal override void Steal(GameObject Other)
     {
         base.Steal(Other);
         ResetMachine();

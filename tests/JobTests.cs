@@ -101,4 +101,94 @@ public class JobTests : Play {
 		Do ("look BarTopBody", "press Fire1");
 		Assert.Contains ("Tried to interact without an holdobj", Log.ToString ());
 	}
+
+	/// <summary>Takes a cup from the cup dispenser's container and puts it into the machine.</summary>
+	void CupInto (string machine) {
+		Vector3 back = Player.transform.position;
+		Player.transform.position = new Vector3 (1, 0.5f, 2);
+		Do ("look Cup", "press Fire1", "wait 0.2");
+		Player.transform.position = back;
+		Do ("look " + machine + "Body", "press Fire1", "wait 0.2");
+	}
+
+	[Fact]
+	public void CoffeeMachineBrewsIntoAnEmptyCup () {
+		Start ();
+		Player.transform.position = new Vector3 (-3, 0.5f, 2);
+		Do ("wait 1", "look CoffeeMachineStart", "press Fire1");
+		Assert.True (Notified ("No cup found"));
+		CupInto ("CoffeeMachine");
+		CoffeeMachine machine = Spot (-3, 3).TableObject.GetComponent<CoffeeMachine> ();
+		CupNormal cup = machine.Pointz[0].Item.GetComponent<CupNormal> ();
+		Do ("look CoffeeMachineStart", "press Fire1", "wait 0.5", "look CoffeeMachineEspresso", "press Fire1");
+		Assert.Equal ("lightWorking", machine.Lights[0].GetComponent<MeshRenderer> ().sharedMaterial.name);
+		Assert.True (machine.SND.Running.isPlaying);
+		Assert.Equal (38, machine.BuildStats.Contents);
+		Assert.True (Notified ("Machine is working"));
+		Do ("wait 11", "press Fire1");
+		Assert.Equal (LiquidEnum.Coffee, cup.CurrentLiquid);
+		Assert.Equal ("flCoffee", cup.Filling[2].GetComponent<MeshRenderer> ().sharedMaterial.name);
+		Assert.True (cup.ParticleObject.GetComponent<ParticleSystem> ().emission.enabled);
+		Assert.Equal ("lightDone", machine.Lights[0].GetComponent<MeshRenderer> ().sharedMaterial.name);
+		Assert.True (Notified ("Machine is on cooldown"));
+		Do ("look Cup", "press Fire1", "wait 0.2");
+		Assert.Same (cup.gameObject, Player.HoldObj);
+		Assert.Equal ("lightReady", machine.Lights[0].GetComponent<MeshRenderer> ().sharedMaterial.name);
+		Do ("look CoffeeMachineBody", "press Fire1", "look CoffeeMachineStart", "press Fire1");
+		Assert.True (Notified ("Cup not Empty"));
+	}
+
+	[Fact]
+	public void MilkMachineTurnsCoffeeIntoCafeAuLait () {
+		Start ();
+		Player.transform.position = new Vector3 (-3, 0.5f, 2);
+		Do ("wait 1");
+		CupInto ("CoffeeMachine");
+		Do ("look CoffeeMachineStart", "press Fire1", "wait 11", "look Cup", "press Fire1");
+		Player.transform.position = new Vector3 (-2, 0.5f, 2);
+		Do ("look MilkMachineBody", "press Fire1", "look MilkMachineStart", "press Fire1", "wait 11");
+		MilkMachine machine = Spot (-2, 3).TableObject.GetComponent<MilkMachine> ();
+		Assert.Equal (LiquidEnum.CafeAuLait, machine.Pointz[0].Item.GetComponent<CupNormal> ().CurrentLiquid);
+		Assert.Equal (42, machine.BuildStats.Contents);
+	}
+
+	[Fact]
+	public void OvenBakesCookiesBehindItsClosedDoor () {
+		Start ();
+		Player.transform.position = new Vector3 (-2, 0.5f, -4);
+		Do ("wait 1.5", "look OvenDoorButton", "press Fire1", "wait 0.2");
+		Oven oven = Spot (-3, -3).GroundObject.GetComponent<Oven> ();
+		Assert.Equal (225, oven.Door.transform.eulerAngles.y, 1);
+		Do ("look Cookie", "press Fire1", "wait 0.2", "look OvenBody", "press Fire1", "look OvenDoorButton", "press Fire1", "wait 0.2");
+		Cookie cookie = oven.Pointz[0].Item.GetComponent<Cookie> ();
+		Assert.True (cookie.Locked);
+		Assert.Equal (0, oven.Door.transform.eulerAngles.y, 1);
+		Do ("look OvenStart", "press Fire1", "wait 11");
+		Assert.Equal ("cookieBaked", cookie.GetComponent<Renderer> ().sharedMaterial.name);
+		Assert.True (Notified ("Oven is done"));
+	}
+
+	[Fact]
+	public void DispenserSellsItsItem () {
+		Start ();
+		Player.transform.position = new Vector3 (1, 0.5f, 2);
+		Do ("wait 1", "look DispenserStart", "press Fire1", "wait 1.5");
+		Assert.Equal (95, GM.Game.Status.Money);
+		Assert.Equal (4, Engine.SceneObjects.Count (g => g.name == "Cup(Clone)"));
+		GM.Game.Status.Money = 4;
+		Do ("press Fire1", "wait 2.5");
+		Assert.Equal (4, GM.Game.Status.Money);
+		Assert.True (Notified ("Not enough money"));
+	}
+
+	[Fact]
+	public void BeanBagRefillsTheCoffeeMachine () {
+		Start ();
+		Player.transform.position = new Vector3 (-2.5f, 0.5f, 0.7f);
+		Do ("wait 1", "look BeanBag", "press Fire1", "wait 0.2", "look CoffeeMachineBody", "press Fire1");
+		Assert.Equal (100, Spot (-3, 3).TableObject.GetComponent<CoffeeMachine> ().BuildStats.Contents);
+		Assert.Equal (0, Player.HoldObj.GetComponent<ResourceItem> ().Stats.Contents);
+		Do ("look MilkMachineBody", "press Fire1");
+		Assert.True (Notified ("Wrong resource, add Milk instead"));
+	}
 }

@@ -34,6 +34,9 @@ public abstract class Play : IDisposable {
 		return screen.ToString ();
 	}
 
+	/// <summary>A notification on screen or still waiting for a free panel.</summary>
+	protected bool Notified (string text) => Screen ().Contains (text) || GameController.NotificationList.Any (n => n.Text == text);
+
 	protected static GameObject Find (string name) => Engine.SceneObjects.First (g => g.name == name);
 	protected static T Find<T> () where T : Component => Engine.SceneObjects.Select (g => g.GetComponent<T> ()).First (c => c != null);
 	protected static GameController GM => Find<GameController> ();
