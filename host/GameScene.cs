@@ -72,7 +72,7 @@ static class GameScene {
 		Material empty = Make.Mat ("flEmpty"), coffee = Make.Mat ("flCoffee"), espresso = Make.Mat ("flEspresso"), milk = Make.Mat ("flMilk");
 		GameObject bag = Make.Prefab (Make.Solid ("Bag", null, Vector3.zero, Vector3.one * 0.4f, "Item", "bag"));
 		bag.AddComponent<BagInteractable> ();
-		bag.AddComponent<Rigidbody> ();
+		bag.AddComponent<Rigidbody> ().isKinematic = true;
 		ZoneNameEnum[] anywhere = (ZoneNameEnum[])Enum.GetValues (typeof (ZoneNameEnum));
 		return new Catalog {
 			Master = new MasterObjects {

@@ -140,12 +140,12 @@ public static class Host {
 		Engine.Frame ();
 	}
 
-	/// <summary>The active control of that name; NAME#N is the N-th of several with one name.</summary>
+	/// <summary>The active control of that name; NAME[N] is the N-th of several with one name.</summary>
 	static T Find<T> (string name) where T : Component {
-		int index = 0, hash = name.IndexOf ('#');
-		if (hash >= 0) {
-			index = int.Parse (name.Substring (hash + 1));
-			name = name.Substring (0, hash);
+		int index = 0, bracket = name.IndexOf ('[');
+		if (bracket >= 0) {
+			index = int.Parse (name.Substring (bracket + 1).TrimEnd (']'));
+			name = name.Substring (0, bracket);
 		}
 		return Engine.SceneObjects.Where (g => g.name == name && g.activeInHierarchy)
 			.Select (g => g.GetComponent<T> ()).Where (c => c != null).Skip (index).FirstOrDefault ();

@@ -191,4 +191,224 @@ public class JobTests : Play {
 		Do ("look MilkMachineBody", "press Fire1");
 		Assert.True (Notified ("Wrong resource, add Milk instead"));
 	}
+
+	[Fact]
+	public void WebShopOrderArrivesInABag () {
+		Start ();
+		Player.transform.position = new Vector3 (-1, 0.5f, 2.1f);
+		Do ("wait 1", "look ComputerBody", "press DownArrow", "press RightArrow", "press RightArrow", "press RightArrow", "press LeftArrow");
+		Assert.Equal ("text ACTIONText: ORDER", Screen ().Split ('\n').First (l => l.StartsWith ("text ACTIONText")));
+		Assert.Contains ("text RowTotal: 10", Screen ());
+		Do ("press Use");
+		Assert.Equal (90, GM.Game.Status.Money);
+		Assert.Contains ("text RowTotal: 0", Screen ());
+		Do ("press Down", "press RightArrow", "press Use", "wait 15");
+		Assert.Equal (85, GM.Game.Status.Money);
+		Assert.Single (Engine.SceneObjects, g => g.name == "Bag(Clone)");
+		Do ("wait 25");
+		GameObject bag = Find ("Bag(Clone)");
+		Assert.Equal (1.6f, bag.transform.position.y);
+		Assert.Equal (2, bag.GetComponent<BagInteractable> ().ShowItems ().Length);
+		Assert.True (Notified ("Order Arrived"));
+		Do ("look Bag", "press Use", "wait 0.3");
+		Assert.Equal (ItemEnum.Cup, Player.HoldObj.GetComponent<Item> ().ItemName);
+		Assert.True (Player.HoldObj.activeSelf);
+		Do ("wait 10");
+		Assert.Equal (2, Engine.SceneObjects.Count (g => g.name == "Bag(Clone)"));
+	}
+
+	[Fact]
+	public void HeldItemIsPutOnTheClickedServeTab () {
+		Start ();
+		Player.transform.position = new Vector3 (0.6f, 0.5f, 2.1f);
+		Do ("wait 1", "look Cup", "press Fire1", "wait 0.2", "look ServeTab", "press Fire1", "wait 0.2");
+		Assert.Null (Player.HoldObj);
+		Assert.Equal ("Cup(Clone)", Find ("ServeTab").GetComponent<Interactable> ().ShowItems ().Single ().name);
+	}
+
+	[Fact]
+	public void CustomerOrdersIsServedPaysEatsAndGoesBackToItsPattern () {
+		Start (seed: 1);
+		Player.transform.position = new Vector3 (4, 0.5f, 2.1f);
+		Do ("wait 4");
+		Customer anna = Find ("Customer Anna").GetComponent<Customer> ();
+		Assert.True (Find ("Anna Arrow").GetComponent<SpriteRenderer> ().enabled);
+		Do ("look Customer Anna", "press Fire1", "wait 1");
+		Assert.True (anna.IsOrdering ());
+		Assert.False (Find ("Anna Arrow").GetComponent<SpriteRenderer> ().enabled);
+		CustomerOrder order = (CustomerOrder)Field (anna, "Order");
+		Assert.Equal (ItemEnum.Cup, order.OrderItems.Single ().Name);
+		Assert.Equal ("Cup(Clone)", Find ("Anna Order").GetComponentInChildren<CupNormal> ().name);
+		Assert.Equal ("patienceGreen", Find ("Anna Patience").GetComponent<MeshRenderer> ().sharedMaterial.name);
+		Do ("wait 2");
+		Assert.True (Spot (4, 3).WallObject.GetComponentInChildren<ArrowIndicator> ().IsActive ());
+		Player.transform.position = new Vector3 (1, 0.5f, 2);
+		Do ("look Cup", "press Fire1", "wait 0.2");
+		Player.transform.position = new Vector3 (4, 0.5f, 2.1f);
+		Do ("look BarTopBody", "press Fire1", "wait 2.5");
+		Assert.Equal (108, GM.Game.Status.Money);
+		Assert.Equal (80, GM.Game.Status.Rating);
+		Assert.False (Find ("Anna Order").activeSelf);
+		Do ("wait 1");
+		Assert.Equal (8, anna.transform.position.z + 1.2f, 1);
+		Assert.Equal (CustomerState.Consuming, Field (anna, "CustomerState"));
+		Do ("wait 10");
+		Assert.Equal (NPCState.Pattern, Field (anna, "NPCState"));
+		Assert.Equal (LiquidEnum.Empty, GM.ActiveLocations.Select (l => l.GroundObject).First (g => g && g.GetComponentInChildren<Interactable> () is Interactable t && t.ShowItems ().Length > 0)
+			.GetComponentInChildren<Interactable> ().ShowItems ()[0].GetComponent<CupNormal> ().CurrentLiquid);
+		Assert.Equal (PatternState.WanderTown, Field (anna, "CurPatternState"));
+	}
+
+	[Fact]
+	public void FurnitureGivesItsPackageThatBuildsOnAFreeAllowedSpot () {
+		Start ();
+		Player.transform.position = new Vector3 (1, 0.5f, -1.8f);
+		Do ("wait 1", "look BlockBody", "press Use", "wait 0.2");
+		Assert.Null (Spot (1, -3).GroundObject);
+		Assert.NotNull (Player.HoldObj.GetComponent<GroundBuildable> ());
+		Assert.True (Spot (-1, -3).Ground.GetComponent<MeshRenderer> ().enabled);
+		Assert.False (Spot (-2, 8).Ground.GetComponent<MeshRenderer> ().enabled);
+		Player.transform.position = new Vector3 (-1, 0.5f, -1.8f);
+		Do ("look GroundMarker", "press Fire1", "wait 0.2");
+		Assert.Equal (GroundItemEnum.Block, Spot (-1, -3).Location.GroundItem);
+		Assert.NotNull (Spot (-1, -3).GroundObject.GetComponent<Furniture> ());
+		Assert.Null (Player.HoldObj);
+		Assert.False (Spot (1, -3).Ground.GetComponent<MeshRenderer> ().enabled);
+	}
+
+	[Fact]
+	public void ShopStateShowsStarsDayClockMoneyAndVersion () {
+		Start ();
+		GM.Game.Status.AddRating (70);
+		GM.Game.Status.Money = 1500;
+		Do ("wait 1");
+		float[] stars = Enumerable.Range (1, 5).Select (i => Find ("Star" + i).GetComponent<Image> ().color.a).ToArray ();
+		Assert.Equal (new[] { 1f, 1f, 1f, 0.5f, 0f }, stars.Select (a => (float)System.Math.Round (a, 2)));
+		Assert.Equal (194.4f, Find ("HourHand").transform.eulerAngles.z, 1);
+		Assert.Equal (172.8f, Find ("MinuteHand").transform.eulerAngles.z, 1);
+		Assert.Equal (new Vector2 (210, 50), ((RectTransform)Find ("Money").transform).sizeDelta);
+		string screen = Screen ();
+		Assert.Contains ("text DayText: 0", screen);
+		Assert.Contains ("text MoneyText: 1500", screen);
+		Assert.Contains ("text VersionText: N 1.0.1", screen);
+	}
+
+	[Fact]
+	public void NotificationsShowFourPanelsThatFadeAndMoveUp () {
+		Start ();
+		Do ("wait 6");
+		for (int i = 0; i < 6; i++) GameController.DoNotification (new Notification ("Note " + i, NotificationType.Message, 1 + i, 0.5f));
+		Do ("wait 0.2");
+		Assert.Equal (4, Engine.SceneObjects.Count (g => g.name == "NotificationPanel(Clone)"));
+		Do ("wait 1.5");
+		GameObject[] panels = Engine.SceneObjects.Where (g => g.name == "NotificationPanel(Clone)").ToArray ();
+		Assert.Equal (4, panels.Length);
+		Assert.Equal (new[] { 400f, 350f, 300f, 250f }, panels.Select (p => ((RectTransform)p.transform).anchoredPosition.y));
+		Assert.Equal ("Note 1", panels[0].GetComponentInChildren<Text> ().text);
+		Do ("wait 0.7");
+		Assert.True (panels[0].GetComponent<Image> ().color.a < 1);
+	}
+
+	[Fact]
+	public void OptionsChangeOnlyWhilePausedAndLast () {
+		Start ();
+		Do ("wait 0.5", "set FOVSlider 1");
+		Assert.Equal (75, Camera.main.fieldOfView);
+		Do ("press Escape", "set FOVSlider 1", "click ShowControlsToggle", "set SensitivitySlider 1");
+		Assert.Equal (100, Camera.main.fieldOfView);
+		Assert.False (Find ("Controls").activeSelf);
+		Assert.Equal (15, Player.GetComponent<MouseController> ().sensitivityX);
+		Start ();
+		Do ("wait 0.5");
+		Assert.Equal (100, Camera.main.fieldOfView);
+		Assert.False (Find ("Controls").activeSelf);
+		Assert.Equal (15, Camera.main.GetComponent<MouseController> ().sensitivityY);
+	}
+
+	[Fact]
+	public void HudShowsPromptsAndHints () {
+		Start ();
+		Player.transform.position = new Vector3 (1, 0.5f, 2);
+		Do ("wait 1", "look Cup");
+		Assert.Contains ("text LMBText: Pickup", Screen ());
+		Assert.Contains ("box: XP: 0", Screen ());
+		Do ("press Fire1", "wait 0.2");
+		string screen = Screen ();
+		Assert.Contains ("box: RMB - Drop Item [Hold = Throw]", screen);
+		Assert.Contains ("box: F - Reset/Hold rotation", screen);
+		Assert.DoesNotContain ("box: LMB - Interact item with", screen);
+		Player.transform.position = new Vector3 (3, 0.5f, 2);
+		Do ("look BarTopBody");
+		Assert.Contains ("box: LMB - Interact item with", Screen ());
+		Assert.Contains ("text LMBText: Put", Screen ());
+	}
+
+	[Fact]
+	public void F10SavesAScreenshot () {
+		string home = System.Environment.GetEnvironmentVariable ("HOME");
+		System.Environment.SetEnvironmentVariable ("HOME", Data);
+		Directory.CreateDirectory (Path.Combine (Data, "Desktop"));
+		try {
+			Start ();
+			Do ("wait 0.2", "press F10");
+		} finally {
+			System.Environment.SetEnvironmentVariable ("HOME", home);
+		}
+		string png = Directory.GetFiles (Path.Combine (Data, "Desktop", "EvdaNor")).Single ();
+		Assert.EndsWith ("_1920x1080.png", png);
+		Assert.Equal (new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes (png).Take (4));
+	}
+
+	[Fact]
+	public void NightlyOnlyObjectsAreRemoved () {
+		Start ();
+		Do ("wait 0.1");
+		Assert.DoesNotContain (Engine.SceneObjects, g => g.name == "NightlyBanner");
+	}
+
+	[Fact]
+	public void MenuLinksDemoModeParallaxAndClouds () {
+		Start (0);
+		Do ("click Twitch", "click Twitter", "click Itch", "mouse 1920 1080", "wait 2");
+		Assert.Contains ("OpenURL: http://www.twitch.tv/dravanex", Log.ToString ());
+		Assert.Contains ("OpenURL: https://dravanex.itch.io/beansinc", Log.ToString ());
+		Assert.Contains ("text BuildText: Demo Mode", Screen ());
+		Assert.Equal (20, ((RectTransform)Find ("Mid").transform).anchoredPosition.y, 2);
+		Assert.Equal (40, ((RectTransform)Find ("Front").transform).anchoredPosition.x, 2);
+		Do ("wait 8.1");
+		GameObject cloud = Find ("Cloud(Clone)");
+		Assert.True (cloud.transform.position.z < 450);
+		Do ("wait 190");
+		Assert.False (cloud);
+	}
+
+	[Fact]
+	public void PatternEditorSavesAnHourThatNpcSetPatternLoads () {
+		Start (2);
+		Do ("wait 0.1", "set PatternID 3", "click 2", "set HourState[5] Sleeping", "set HourChance[5] 0.25", "click Settings", "set HomeX 12", "click Save");
+		string screen = Screen ();
+		Assert.Contains ("text LoadedVersion: Currently Loaded: 3", screen);
+		Assert.Contains ("text CurrentDay: Selected day: Wednesday", screen);
+		Assert.Contains ("text IsDefault: Is Default file: False", screen);
+		Assert.Equal (12, Find ("HomeMarker").transform.localPosition.x);
+		Assert.True (File.Exists (Path.Combine (Data, "pattern_3.txt")));
+		Do ("click 2");
+		Assert.Contains ("dropdown HourState: Sleeping", Screen ().Split ('\n').Where (l => l.StartsWith ("dropdown")).ElementAt (5));
+		Start (1);
+		Customer anna = Find ("Customer Anna").GetComponent<Customer> ();
+		anna.SetPattern (3);
+		NPCPattern pattern = (NPCPattern)Field (anna, "Pattern");
+		Assert.Equal (PatternState.Sleeping, pattern.Schedule[2].Activities[5].State);
+		Assert.Equal (0.25f, pattern.Schedule[2].Activities[5].ChanceToCustomer);
+		Assert.Equal (12, pattern.GetLocation (PatternLocations.Home).Location[0]);
+	}
+
+	[Fact]
+	public void EditorDebugKeysDoNothingInAPlayer () {
+		Start ();
+		Do ("wait 0.2", "press F9", "press Keypad3");
+		Assert.False (Application.isEditor);
+		Assert.False (GM.State.guiDisabled);
+		Assert.Equal (0, GM.Game.Status.Rating);
+	}
 }

@@ -37,6 +37,15 @@ public abstract class Play : IDisposable {
 	/// <summary>A notification on screen or still waiting for a free panel.</summary>
 	protected bool Notified (string text) => Screen ().Contains (text) || GameController.NotificationList.Any (n => n.Text == text);
 
+	/// <summary>A field the class keeps to itself, read as the inspector would show it.</summary>
+	protected static object Field (object target, string name) {
+		for (System.Type t = target.GetType (); t != null; t = t.BaseType) {
+			var f = t.GetField (name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+			if (f != null) return f.GetValue (target);
+		}
+		return null;
+	}
+
 	protected static GameObject Find (string name) => Engine.SceneObjects.First (g => g.name == name);
 	protected static T Find<T> () where T : Component => Engine.SceneObjects.Select (g => g.GetComponent<T> ()).First (c => c != null);
 	protected static GameController GM => Find<GameController> ();
