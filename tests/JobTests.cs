@@ -411,4 +411,67 @@ public class JobTests : Play {
 		Assert.False (GM.State.guiDisabled);
 		Assert.Equal (0, GM.Game.Status.Rating);
 	}
+
+	[Fact]
+	public void OlderPrototypeComponentsRunTheirRulesWhenTheirStateIsSet () {
+		Start ();
+		Do ("wait 0.1");
+		GameObject npc = new GameObject ("OldNpc");
+		npc.SetActive (false);
+		npc.transform.position = new Vector3 (5, 0, 5);
+		GameObject model = new GameObject ("OldModel");
+		model.transform.SetParent (npc.transform);
+		model.SetActive (false);
+		npc.AddComponent<npcController> ().charmodels = new[] { model };
+		npc.SetActive (true);
+		GameObject cup = new GameObject ("OldCup");
+		cup.AddComponent<Rigidbody> ();
+		cupController held = cup.AddComponent<cupController> ();
+		held.particleObject = new GameObject ("OldSteam");
+		held.rootObject = npc;
+		held.state = "held";
+
+		GameObject maker = new GameObject ("OldMaker");
+		maker.SetActive (false);
+		new GameObject ("OldPoint").AddComponent<interactionPoint> ().transform.SetParent (maker.transform);
+		objCoffeemaker coffee = maker.AddComponent<objCoffeemaker> ();
+		coffee.empty = new Material ("empty");
+		coffee.CoffeeRegular = new Material ("coffee");
+		coffee.statusLight = new GameObject ("OldLight").AddComponent<statusLightController> ();
+		coffee.statusLight.gameObject.AddComponent<MeshRenderer> ();
+		coffee.statusLight.mats = new[] { "idle", "error", "done", "ready", "working" }.Select (m => new Material (m)).ToArray ();
+		maker.SetActive (true);
+		GameObject mug = new GameObject ("OldMug");
+		objController mugState = mug.AddComponent<objController> ();
+		mugState.rootObject = maker;
+		mugState.childObject = new GameObject ("OldFill");
+		mugState.childObject.AddComponent<MeshRenderer> ().sharedMaterial = coffee.empty;
+		GameObject button = new GameObject ("OldButton");
+		button.AddComponent<objController> ().rootObject = maker;
+		button.AddComponent<coffeemakerButton> ();
+
+		GameObject emote = new GameObject ("OldEmote");
+		emote.AddComponent<Canvas> ();
+		emoteController face = emote.AddComponent<emoteController> ();
+		Do ("wait 0.1");
+		Assert.True (coffee.addObject (mug));
+		face.active = true;
+		Do ("wait 0.5");
+		Assert.Equal ("heldNPC", held.state);
+		Assert.Same (cup, npc.GetComponent<npcController> ().holdObj);
+		Assert.Equal (6, cup.transform.position.z, 1);
+		Assert.True (held.particleObject.activeSelf);
+		Assert.True (Notified ("Drink: Coffee"));
+		Assert.Equal ("ready", coffee.state);
+		Assert.Equal ("ready", coffee.statusLight.GetComponent<MeshRenderer> ().sharedMaterial.name);
+		Assert.True (emote.GetComponent<Canvas> ().enabled);
+		button.GetComponent<objController> ().state = "doInteract";
+		Do ("wait 0.1");
+		Assert.Equal ("working", coffee.state);
+		Do ("wait 5.5");
+		Assert.Equal ("done", coffee.state);
+		Assert.Equal ("coffee", mugState.childObject.GetComponent<MeshRenderer> ().sharedMaterial.name);
+		Assert.False (emote.GetComponent<Canvas> ().enabled);
+		Assert.False (face.active);
+	}
 }
