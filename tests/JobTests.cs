@@ -233,6 +233,7 @@ public class JobTests : Play {
 		Do ("wait 4");
 		Customer anna = Find ("Customer Anna").GetComponent<Customer> ();
 		Assert.True (Find ("Anna Arrow").GetComponent<SpriteRenderer> ().enabled);
+		Assert.True (Find ("Anna Arrow").transform.localPosition.y > 0.7f);
 		Do ("look Customer Anna", "press Fire1", "wait 1");
 		Assert.True (anna.IsOrdering ());
 		Assert.False (Find ("Anna Arrow").GetComponent<SpriteRenderer> ().enabled);

@@ -45,12 +45,7 @@ namespace UnityEngine {
 		/// <summary>Ends every object without messages and sets time, input and screen back.</summary>
 		public static void Reset () {
 			foreach (GameObject g in sceneObjects) g.m_Destroyed = true;
-			sceneObjects.Clear ();
-			sceneComponents.Clear ();
-			pendingStart.Clear ();
-			coroutines.Clear ();
-			invokes.Clear ();
-			tickers.Clear ();
+			ClearScene ();
 			destroyQueue.Clear ();
 			Exceptions.Clear ();
 			pendingScene = -1;
@@ -70,12 +65,7 @@ namespace UnityEngine {
 			foreach (GameObject g in sceneObjects.ToArray ()) {
 				if (g.m_Transform.m_Parent is null) DestroyNow (g);
 			}
-			sceneObjects.Clear ();
-			sceneComponents.Clear ();
-			pendingStart.Clear ();
-			coroutines.Clear ();
-			invokes.Clear ();
-			tickers.Clear ();
+			ClearScene ();
 			SceneIndex = index;
 			Time.timeSinceLevelLoadStart = Time.time;
 			loading = true;
@@ -90,6 +80,15 @@ namespace UnityEngine {
 			}
 			builtWhileLoading.Clear ();
 			foreach (GameObject g in sceneObjects.ToArray ()) AwakeObject (g);
+		}
+
+		static void ClearScene () {
+			sceneObjects.Clear ();
+			sceneComponents.Clear ();
+			pendingStart.Clear ();
+			coroutines.Clear ();
+			invokes.Clear ();
+			tickers.Clear ();
 		}
 
 		/// <summary>Takes an object the host built, with its children, out of the scene as a prefab.</summary>
