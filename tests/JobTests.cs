@@ -202,7 +202,7 @@ public class JobTests : Play {
 		Do ("press Use");
 		Assert.Equal (90, GM.Game.Status.Money);
 		Assert.Contains ("text RowTotal: 0", Screen ());
-		Do ("press Down", "press RightArrow", "press Use", "wait 15");
+		Do ("press RightArrow", "press Use", "wait 15");
 		Assert.Equal (85, GM.Game.Status.Money);
 		Assert.Single (Engine.SceneObjects, g => g.name == "Bag(Clone)");
 		Do ("wait 25");

@@ -153,7 +153,6 @@ namespace UnityEngine {
 		internal GameObject m_GameObject;
 		public GameObject gameObject => m_GameObject;
 		public Transform transform => m_GameObject.transform;
-		public string tag => m_GameObject.tag;
 		public bool CompareTag (string t) => m_GameObject.CompareTag (t);
 		public T GetComponent<T> () => m_GameObject.GetComponent<T> ();
 		public Component GetComponent (Type t) => m_GameObject.GetComponent (t);
@@ -174,14 +173,12 @@ namespace UnityEngine {
 		/// <summary>Runs the routine now up to its first yield, then on from the frame loop.</summary>
 		public Coroutine StartCoroutine (IEnumerator routine) => Engine.StartCoroutine (this, routine);
 		public void StopCoroutine (IEnumerator routine) => Engine.coroutines.RemoveAll (c => c.owner == (object)this && c.routine == routine);
-		public void StopCoroutine (Coroutine routine) => Engine.coroutines.Remove (routine);
 		public void StopAllCoroutines () => Engine.coroutines.RemoveAll (c => c.owner == (object)this);
 
 		public void Invoke (string methodName, float time) => Engine.AddInvoke (this, methodName, time, -1);
 		public void InvokeRepeating (string methodName, float time, float repeatRate) => Engine.AddInvoke (this, methodName, time, repeatRate);
 		public void CancelInvoke (string methodName) => Engine.invokes.RemoveAll (i => i.owner == (object)this && i.method == methodName);
 		public void CancelInvoke () => Engine.invokes.RemoveAll (i => i.owner == (object)this);
-		public bool IsInvoking (string methodName) => Engine.invokes.Exists (i => i.owner == (object)this && i.method == methodName);
 
 		public static void print (object message) => Debug.Log (message);
 	}
@@ -247,7 +244,6 @@ namespace UnityEngine {
 		static float Div (float a, float b) => b == 0 ? a : a / b;
 
 		public int childCount => m_Children.Count;
-		public Transform GetChild (int index) => m_Children[index];
 
 		public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
 		public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
@@ -265,8 +261,6 @@ namespace UnityEngine {
 		}
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler (value); }
 		public Vector3 forward => rotation * Vector3.forward;
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
 		public Vector3 TransformPoint (Vector3 p) => position + rotation * Vector3.Scale (lossyScale, p);
 		public Vector3 InverseTransformPoint (Vector3 p) {

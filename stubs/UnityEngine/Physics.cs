@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, VelocityChange }
 
 	public class Rigidbody : Component {
 		internal Vector3 m_Velocity, pendingAcceleration, pendingVelocityChange;
@@ -17,12 +17,8 @@ namespace UnityEngine {
 		public float mass { get => m_Mass; set => m_Mass = value; }
 
 		public void AddForce (Vector3 force, ForceMode mode = ForceMode.Force) {
-			switch (mode) {
-				case ForceMode.Force: pendingAcceleration += force / m_Mass; break;
-				case ForceMode.Acceleration: pendingAcceleration += force; break;
-				case ForceMode.Impulse: pendingVelocityChange += force / m_Mass; break;
-				default: pendingVelocityChange += force; break;
-			}
+			if (mode == ForceMode.Force) pendingAcceleration += force / m_Mass;
+			else pendingVelocityChange += force;
 		}
 	}
 
@@ -45,14 +41,12 @@ namespace UnityEngine {
 
 	public class Collision {
 		public GameObject gameObject { get; internal set; }
-		public Collider collider { get; internal set; }
 	}
 
 	public struct RaycastHit {
 		public Transform transform => collider ? collider.transform : null;
 		public Collider collider { get; internal set; }
 		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
 	}
 
 	public static class Physics {
@@ -149,7 +143,7 @@ namespace UnityEngine {
 
 		static void Notify (Collider a, Collider b, string first, string then, bool collision) {
 			foreach ((Collider self, Collider other) in new[] { (a, b), (b, a) }) {
-				object arg = collision ? new Collision { gameObject = other.gameObject, collider = other } : (object)other;
+				object arg = collision ? new Collision { gameObject = other.gameObject } : (object)other;
 				if (first != null) Engine.SendToObject (self.gameObject, first, arg);
 				if (then != null) Engine.SendToObject (self.gameObject, then, arg);
 			}
@@ -178,7 +172,7 @@ namespace UnityEngine {
 				}
 				if (miss || tmin > tmax || tmin < 0 || tmin > nearest) continue;
 				nearest = tmin;
-				hitInfo = new RaycastHit { collider = c, point = origin + dir * tmin, distance = tmin };
+				hitInfo = new RaycastHit { collider = c, point = origin + dir * tmin };
 			}
 			return hitInfo.collider;
 		}

@@ -57,8 +57,6 @@ namespace UnityEngine {
 		readonly Dictionary<string, int> ints = new Dictionary<string, int> ();
 		public void SetFloat (string name, float value) => floats[name] = value;
 		public void SetInteger (string name, int value) => ints[name] = value;
-		public float GetFloat (string name) => floats.TryGetValue (name, out float v) ? v : 0f;
-		public int GetInteger (string name) => ints.TryGetValue (name, out int v) ? v : 0;
 	}
 
 	public class AudioClip : Object {

@@ -72,7 +72,6 @@ namespace UnityEngine {
 
 		public static bool GetKey (KeyCode key) => held.Contains ("key " + key);
 		public static bool GetKeyDown (KeyCode key) => down.Contains ("key " + key);
-		public static bool GetKeyUp (KeyCode key) => up.Contains ("key " + key);
 		public static bool GetButton (string name) => held.Contains (name);
 		public static bool GetButtonDown (string name) => down.Contains (name);
 		public static bool GetButtonUp (string name) => up.Contains (name);
