@@ -12,7 +12,7 @@ static class EditorScene {
 		root.AddComponent<Canvas> ();
 		PatternEditor editor = root.AddComponent<PatternEditor> ();
 
-		GameObject files = Make.Ui ("FilesPanel", root.transform, -700, 400);
+		GameObject files = Make.Ui ("FilesPanel", root.transform, 100, 900);
 		editor.FilesContent = Make.Ui ("FilesContent", files.transform);
 		editor.TextLoadedVersion = Make.Label ("LoadedVersion", files.transform, "", 0, 0);
 		editor.TextCurrentDay = Make.Label ("CurrentDay", files.transform, "", 0, -30);
@@ -21,10 +21,10 @@ static class EditorScene {
 		editor.SaveButton = Make.Btn ("Save", files.transform, "Save", null, 0, -120);
 
 		string[] days = Enum.GetNames (typeof (Weekdays));
-		editor.DayButtons = days.Select ((d, i) => Make.Btn ("Day" + d, root.transform, d, null, -600 + i * 150, 480)).ToArray ();
-		editor.SettingsButton = Make.Btn ("Settings", root.transform, "Settings", null, 600, 480);
+		editor.DayButtons = days.Select ((d, i) => Make.Btn ("Day" + d, root.transform, d, null, 400 + i * 150, 1040)).ToArray ();
+		editor.SettingsButton = Make.Btn ("Settings", root.transform, "Settings", null, 1500, 1040);
 
-		editor.HoursPanel = Make.Ui ("HoursPanel", root.transform, 250, 0);
+		editor.HoursPanel = Make.Ui ("HoursPanel", root.transform, 250, 1000);
 		editor.HoursContent = Make.Ui ("HoursContent", editor.HoursPanel.transform);
 		GameObject hour = Make.Ui ("HourDetail", null);
 		HourDetail detail = hour.AddComponent<HourDetail> ();
@@ -33,7 +33,7 @@ static class EditorScene {
 		detail.SliderCustomerChance = Make.Slide ("HourChance", hour.transform, 0, 1, 0, 400);
 		editor.HourDetailUI = Make.Prefab (hour);
 
-		editor.SettingsPanel = Make.Ui ("SettingsPanel", root.transform, 1980, 0);
+		editor.SettingsPanel = Make.Ui ("SettingsPanel", root.transform, 1980, 1000);
 		editor.SettingsContent = Make.Ui ("SettingsContent", editor.SettingsPanel.transform);
 		GameObject map = Make.Ui ("PatternMap", editor.SettingsContent.transform, 500, 0);
 		map.AddComponent<PatternMap> ();

@@ -388,43 +388,43 @@ static class GameScene {
 		canvas.AddComponent<Canvas> ();
 		Transform ui = canvas.transform;
 
-		UIMoney money = Make.Ui ("Money", ui, -800, 480).AddComponent<UIMoney> ();
+		UIMoney money = Make.Ui ("Money", ui, 150, 1030).AddComponent<UIMoney> ();
 		money.Coin = Make.Ui ("Coin", money.transform).AddComponent<Image> ();
 		money.Text = Make.Label ("MoneyText", money.transform);
 
 		GameObject panel = Make.Ui ("NotificationPanel", null);
 		panel.AddComponent<Image> ();
 		Make.Label ("NotificationText", panel.transform);
-		Make.Ui ("Notifications", ui, 0, 400).AddComponent<UINotifications> ().Panel = Make.Prefab (panel);
+		Make.Ui ("Notifications", ui, 960, 980).AddComponent<UINotifications> ().Panel = Make.Prefab (panel);
 
-		UIControls controls = Make.Ui ("Controls", ui, 700, -400).AddComponent<UIControls> ();
+		UIControls controls = Make.Ui ("Controls", ui, 1700, 150).AddComponent<UIControls> ();
 		controls.LMBText = Make.Label ("LMBText", controls.transform);
 		controls.RMBText = Make.Label ("RMBText", controls.transform, "", 0, -30);
 		controls.ACTIONText = Make.Label ("ACTIONText", controls.transform, "", 0, -60);
 
-		UIPause pause = Make.Ui ("Pause", ui, 960, 0).AddComponent<UIPause> ();
+		UIPause pause = Make.Ui ("Pause", ui, 960, 540).AddComponent<UIPause> ();
 		pause.ResumeButton = Make.Btn ("Resume", pause.transform, "Resume", null, 0, 60);
 		pause.RestartButton = Make.Btn ("Restart", pause.transform, "Restart");
 		pause.QuitButton = Make.Btn ("Quit", pause.transform, "Quit", null, 0, -60);
 
-		GameObject black = Make.Ui ("Black", ui);
+		GameObject black = Make.Ui ("Black", ui, 960, 540);
 		black.AddComponent<UIBlack> ();
 		Make.Ui ("BlackImage", black.transform).AddComponent<RawImage> ().color = new Color (0, 0, 0, 1);
 
-		GameObject options = Make.Ui ("Options", ui, 600, 0);
+		GameObject options = Make.Ui ("Options", ui, 600, 540);
 		options.AddComponent<UIOptions> ();
 		Option (options.transform, Prefs.FOV, Make.Slide ("FOVSlider", null, 0, 1, 0.5f));
 		Option (options.transform, Prefs.InvertY, Make.Tog ("InvertYToggle", null, false));
 		Option (options.transform, Prefs.SensContr, Make.Slide ("SensitivitySlider", null, 0, 1, 0.5f));
 		Option (options.transform, Prefs.ShowControls, Make.Tog ("ShowControlsToggle", null, true));
 
-		UIShopState state = Make.Ui ("ShopState", ui, 800, 480).AddComponent<UIShopState> ();
+		UIShopState state = Make.Ui ("ShopState", ui, 1750, 1030).AddComponent<UIShopState> ();
 		state.Stars = Enumerable.Range (1, 5).Select (i => Make.Ui ("Star" + i, state.transform, -200 + 40 * i).AddComponent<Image> ()).ToArray ();
 		state.ClockText = Make.Label ("DayText", state.transform);
 		state.ClockHandHour = (RectTransform)Make.Ui ("HourHand", state.transform).transform;
 		state.ClockHandMinute = (RectTransform)Make.Ui ("MinuteHand", state.transform).transform;
 
-		Make.Ui ("Version", ui, 850, -500).AddComponent<UIVersion> ().Text = Make.Label ("VersionText", ui, "", 850, -500);
+		Make.Ui ("Version", ui).AddComponent<UIVersion> ().Text = Make.Label ("VersionText", ui, "", 1800, 30);
 	}
 
 	static void Option (Transform options, Prefs pref, Selectable control) {

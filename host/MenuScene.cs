@@ -10,16 +10,16 @@ static class MenuScene {
 		canvas.AddComponent<Canvas> ();
 
 		eventController events = Make.Obj ("eventController").AddComponent<eventController> ();
-		Make.Btn ("Play", canvas.transform, "Play", events.loadGame, 0, 100);
-		Make.Btn ("Twitch", canvas.transform, "Twitch", events.TwitchUrl, -200, -300);
-		Make.Btn ("Twitter", canvas.transform, "Twitter", events.TwitterUrl, 0, -300);
-		Make.Btn ("Itch", canvas.transform, "itch.io", events.ItchUrl, 200, -300);
+		Make.Btn ("Play", canvas.transform, "Play", events.loadGame, 960, 640);
+		Make.Btn ("Twitch", canvas.transform, "Twitch", events.TwitchUrl, 760, 240);
+		Make.Btn ("Twitter", canvas.transform, "Twitter", events.TwitterUrl, 960, 240);
+		Make.Btn ("Itch", canvas.transform, "itch.io", events.ItchUrl, 1160, 240);
 
 		GameObject build = Make.Obj ("BuildControl", canvas.transform, tag: "BUILDCONTROL");
 		build.AddComponent<BuildControl> ();
-		build.AddComponent<BuildContoller> ().AlphaText = Make.Label ("BuildText", canvas.transform, "", 0, -450);
+		build.AddComponent<BuildContoller> ().AlphaText = Make.Label ("BuildText", canvas.transform, "", 960, 90);
 
-		GameObject paralax = Make.Ui ("Paralax", canvas.transform);
+		GameObject paralax = Make.Ui ("Paralax", canvas.transform, 960, 540);
 		Paralax p = paralax.AddComponent<Paralax> ();
 		p.Mid = Make.Ui ("Mid", paralax.transform);
 		p.Front = Make.Ui ("Front", paralax.transform);

@@ -304,7 +304,7 @@ public class JobTests : Play {
 		Do ("wait 1.5");
 		GameObject[] panels = Engine.SceneObjects.Where (g => g.name == "NotificationPanel(Clone)").ToArray ();
 		Assert.Equal (4, panels.Length);
-		Assert.Equal (new[] { 400f, 350f, 300f, 250f }, panels.Select (p => ((RectTransform)p.transform).anchoredPosition.y));
+		Assert.Equal (new[] { 980f, 930f, 880f, 830f }, panels.Select (p => ((RectTransform)p.transform).anchoredPosition.y));
 		Assert.Equal ("Note 1", panels[0].GetComponentInChildren<Text> ().text);
 		Do ("wait 0.7");
 		Assert.True (panels[0].GetComponent<Image> ().color.a < 1);
