@@ -30,7 +30,6 @@ namespace UnityEngine {
 		internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry> ();
 		internal static readonly List<Func<bool>> tickers = new List<Func<bool>> ();
 		static readonly List<Object> destroyQueue = new List<Object> ();
-		static readonly List<GameObject> builtWhileLoading = new List<GameObject> ();
 		static bool loading;
 		static int pendingScene = -1;
 		internal static bool inFixedStep;
@@ -69,16 +68,12 @@ namespace UnityEngine {
 			SceneIndex = index;
 			Time.timeSinceLevelLoadStart = Time.time;
 			loading = true;
-			builtWhileLoading.Clear ();
 			try {
 				build ();
 			} finally {
 				loading = false;
 			}
-			foreach (GameObject g in builtWhileLoading) {
-				if (g.inScene) foreach (Component c in g.components) Serialization.FillEmpty (c);
-			}
-			builtWhileLoading.Clear ();
+			foreach (Component c in sceneComponents) Serialization.FillEmpty (c);
 			foreach (GameObject g in sceneObjects.ToArray ()) AwakeObject (g);
 		}
 
@@ -144,7 +139,6 @@ namespace UnityEngine {
 			g.inScene = true;
 			sceneObjects.Add (g);
 			sceneComponents.Add (g.m_Transform);
-			if (loading) builtWhileLoading.Add (g);
 		}
 
 		internal static void ComponentAdded (Component c) {
@@ -287,15 +281,10 @@ namespace UnityEngine {
 				} else {
 					i.time += Mathf.Max (i.repeat, 0.0001f);
 				}
-				MethodInfo m = FindMethod (i.owner.GetType (), i.method);
-				if (m == null) {
+				if (FindMethod (i.owner.GetType (), i.method) == null) {
 					Debug.Log ("Trying to Invoke method: " + i.owner.GetType ().Name + "." + i.method + " couldn't be called.");
-					continue;
-				}
-				try {
-					m.Invoke (i.owner, null);
-				} catch (TargetInvocationException e) {
-					ReportException (e.InnerException);
+				} else {
+					Send (i.owner, i.method);
 				}
 			}
 		}
@@ -354,13 +343,7 @@ namespace UnityEngine {
 		/// Copies the whole hierarchy with its serialized fields; references inside the copied
 		/// hierarchy point at the copies. The copy joins the scene and gets Awake at once.
 		/// </summary>
-		internal static Object Instantiate (Object original, Transform parent, bool placed, Vector3 position, Quaternion rotation) {
-			if (!(original is GameObject) && !(original is Component)) {
-				Object copy = (Object)Serialization.CopyPlain (original, new Dictionary<object, object> (ReferenceEqualityComparer.Instance));
-				copy.m_Name = original.m_Name + "(Clone)";
-				return copy;
-			}
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
+		internal static GameObject Instantiate (GameObject source, Transform parent, bool placed, Vector3 position, Quaternion rotation) {
 			Dictionary<object, object> map = new Dictionary<object, object> (ReferenceEqualityComparer.Instance);
 			List<GameObject> created = new List<GameObject> ();
 			GameObject root = CloneObject (source, map, created);
@@ -384,7 +367,7 @@ namespace UnityEngine {
 			if (!loading) {
 				foreach (GameObject g in created) AwakeObject (g);
 			}
-			return original is GameObject ? root : (Object)map[original];
+			return root;
 		}
 
 		static GameObject CloneObject (GameObject source, Dictionary<object, object> map, List<GameObject> created) {
@@ -434,22 +417,16 @@ namespace UnityEngine {
 		static bool IsSerializable (Type t) {
 			if (t.IsPrimitive || t.IsEnum || t == typeof (string) || typeof (Object).IsAssignableFrom (t)) return true;
 			if (t.IsArray) return t.GetArrayRank () == 1 && IsElement (t.GetElementType ());
-			if (t.IsGenericType && t.GetGenericTypeDefinition () == typeof (List<>)) return IsElement (t.GetGenericArguments ()[0]);
+			if (IsList (t)) return IsElement (t.GetGenericArguments ()[0]);
 			return IsPlain (t) || (t.IsValueType && t.Namespace == "UnityEngine");
 		}
-		static bool IsElement (Type t) => !t.IsArray && !(t.IsGenericType && t.GetGenericTypeDefinition () == typeof (List<>)) && IsSerializable (t);
+		static bool IsElement (Type t) => !t.IsArray && !IsList (t) && IsSerializable (t);
 		static bool IsPlain (Type t) => t.IsSerializable && !t.IsArray && !t.IsEnum && !t.IsPrimitive && !t.IsGenericType && !t.IsAbstract && t.Namespace?.StartsWith ("System") != true
 			&& !typeof (Object).IsAssignableFrom (t) && !typeof (Delegate).IsAssignableFrom (t);
 		static bool IsList (Type t) => t.IsGenericType && t.GetGenericTypeDefinition () == typeof (List<>);
 
 		internal static void CopyFields (object from, object to, Dictionary<object, object> map, int depth = 0) {
 			foreach (FieldInfo f in Fields (from.GetType ())) f.SetValue (to, Copy (f.GetValue (from), map, depth));
-		}
-
-		internal static object CopyPlain (object from, Dictionary<object, object> map) {
-			object to = New (from.GetType ());
-			CopyFields (from, to, map);
-			return to;
 		}
 
 		static object Copy (object v, Dictionary<object, object> map, int depth) {

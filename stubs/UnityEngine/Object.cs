@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine {
@@ -31,9 +32,9 @@ namespace UnityEngine {
 			if (o) Engine.ScheduleDestroy (o);
 		}
 
-		public static T Instantiate<T> (T original) where T : Object => (T)Engine.Instantiate (original, null, false, Vector3.zero, Quaternion.identity);
-		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Instantiate (original, null, true, position, rotation);
-		public static T Instantiate<T> (T original, Transform parent) where T : Object => (T)Engine.Instantiate (original, parent, false, Vector3.zero, Quaternion.identity);
+		public static GameObject Instantiate (GameObject original) => Engine.Instantiate (original, null, false, Vector3.zero, Quaternion.identity);
+		public static GameObject Instantiate (GameObject original, Vector3 position, Quaternion rotation) => Engine.Instantiate (original, null, true, position, rotation);
+		public static GameObject Instantiate (GameObject original, Transform parent) => Engine.Instantiate (original, parent, false, Vector3.zero, Quaternion.identity);
 	}
 
 	public sealed class GameObject : Object {
@@ -105,13 +106,8 @@ namespace UnityEngine {
 			Collect (t, includeInactive, found, true);
 			return found.Count > 0 ? found[0] : null;
 		}
-		public T[] GetComponentsInChildren<T> (bool includeInactive = false) {
-			List<Component> found = new List<Component> ();
-			Collect (typeof (T), includeInactive, found, false);
-			T[] result = new T[found.Count];
-			for (int i = 0; i < found.Count; i++) result[i] = (T)(object)found[i];
-			return result;
-		}
+		public T[] GetComponentsInChildren<T> (bool includeInactive = false) =>
+			Array.ConvertAll (GetComponentsInChildren (typeof (T), includeInactive), c => (T)(object)c);
 		public Component[] GetComponentsInChildren (Type t, bool includeInactive = false) {
 			List<Component> found = new List<Component> ();
 			Collect (t, includeInactive, found, false);
@@ -134,19 +130,9 @@ namespace UnityEngine {
 		}
 
 		/// <summary>Active objects of the running scene only.</summary>
-		public static GameObject FindGameObjectWithTag (string tag) {
-			foreach (GameObject g in Engine.sceneObjects) {
-				if (!g.m_Destroyed && g.m_Tag == tag && g.activeInHierarchy) return g;
-			}
-			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag (string tag) {
-			List<GameObject> found = new List<GameObject> ();
-			foreach (GameObject g in Engine.sceneObjects) {
-				if (!g.m_Destroyed && g.m_Tag == tag && g.activeInHierarchy) found.Add (g);
-			}
-			return found.ToArray ();
-		}
+		public static GameObject FindGameObjectWithTag (string tag) => WithTag (tag).FirstOrDefault ();
+		public static GameObject[] FindGameObjectsWithTag (string tag) => WithTag (tag).ToArray ();
+		static IEnumerable<GameObject> WithTag (string tag) => Engine.sceneObjects.Where (g => !g.m_Destroyed && g.m_Tag == tag && g.activeInHierarchy);
 	}
 
 	public class Component : Object {
@@ -236,11 +222,12 @@ namespace UnityEngine {
 			if (worldPositionStays) {
 				position = wp;
 				rotation = wr;
-				Vector3 ps = p is null ? Vector3.one : p.lossyScale;
-				m_LocalScale = new Vector3 (Div (ws.x, ps.x), Div (ws.y, ps.y), Div (ws.z, ps.z));
+				m_LocalScale = Div (ws, p is null ? Vector3.one : p.lossyScale);
 			}
 			Engine.ActiveChanged (gameObject);
 		}
+		/// <summary>Divides by each axis of the scale; an axis of scale 0 is left as it is.</summary>
+		static Vector3 Div (Vector3 v, Vector3 scale) => new Vector3 (Div (v.x, scale.x), Div (v.y, scale.y), Div (v.z, scale.z));
 		static float Div (float a, float b) => b == 0 ? a : a / b;
 
 		public int childCount => m_Children.Count;
@@ -264,8 +251,7 @@ namespace UnityEngine {
 
 		public Vector3 TransformPoint (Vector3 p) => position + rotation * Vector3.Scale (lossyScale, p);
 		public Vector3 InverseTransformPoint (Vector3 p) {
-			Vector3 local = Quaternion.Inverse (rotation) * (p - position), s = lossyScale;
-			return new Vector3 (Div (local.x, s.x), Div (local.y, s.y), Div (local.z, s.z));
+			return Div (Quaternion.Inverse (rotation) * (p - position), lossyScale);
 		}
 		public Vector3 TransformDirection (Vector3 d) => rotation * d;
 		public void LookAt (Vector3 worldPosition) => rotation = Quaternion.LookRotation (worldPosition - position);
