@@ -268,11 +268,18 @@ static class GameScene {
 		return g;
 	}
 
-	static GameObject BrewMachine<T> (string name, ResourceEnum resource) where T : Machine {
+	/// <summary>A machine that starts ready, with the body the player's ray hits.</summary>
+	static T Machine<T> (string name, Vector3 body, Vector3 size, string layer = "Interactable") where T : Machine {
 		GameObject g = Make.Obj (name);
 		T machine = g.AddComponent<T> ();
 		machine.DefaultState = MachineState.Ready;
-		Make.Body (g, new Vector3 (0, 1.2f, 0.15f), new Vector3 (0.5f, 0.5f, 0.4f), "Interactable");
+		Make.Body (g, body, size, layer);
+		return machine;
+	}
+
+	static GameObject BrewMachine<T> (string name, ResourceEnum resource) where T : Machine {
+		T machine = Machine<T> (name, new Vector3 (0, 1.2f, 0.15f), new Vector3 (0.5f, 0.5f, 0.4f));
+		GameObject g = machine.gameObject;
 		Points (g.transform, new Vector3 (0, 1.0f, -0.15f));
 		Button (name + "Start", g.transform, new Vector3 (0.15f, 1.47f, 0.05f), ButtonType.Start);
 		if (typeof (T) == typeof (CoffeeMachine)) {
@@ -287,11 +294,9 @@ static class GameScene {
 	}
 
 	static GameObject Computer () {
-		GameObject g = Make.Obj ("Computer");
-		Computer pc = g.AddComponent<Computer> ();
-		pc.DefaultState = MachineState.Ready;
+		Computer pc = Machine<Computer> ("Computer", new Vector3 (0, 1.2f, 0), new Vector3 (0.6f, 0.4f, 0.1f), "Screen");
+		GameObject g = pc.gameObject;
 		pc.InitialPCState = ComputerState.Shop;
-		Make.Body (g, new Vector3 (0, 1.2f, 0), new Vector3 (0.6f, 0.4f, 0.1f), "Screen");
 		pc.Mail = Make.Ui ("MailScreen", g.transform);
 		pc.Twitch = Make.Ui ("TwitchScreen", g.transform);
 		pc.Shop = Make.Ui ("ShopScreen", g.transform);
@@ -309,10 +314,8 @@ static class GameScene {
 	}
 
 	static GameObject Oven () {
-		GameObject g = Make.Obj ("Oven");
-		Oven oven = g.AddComponent<Oven> ();
-		oven.DefaultState = MachineState.Ready;
-		Make.Body (g, new Vector3 (0, 0.5f, 0), new Vector3 (1, 1, 0.9f), "Interactable");
+		Oven oven = Machine<Oven> ("Oven", new Vector3 (0, 0.5f, 0), new Vector3 (1, 1, 0.9f));
+		GameObject g = oven.gameObject;
 		oven.Door = Make.Obj ("OvenDoor", g.transform, new Vector3 (0, 0.5f, -0.46f));
 		Button ("OvenDoorButton", g.transform, new Vector3 (0.3f, 1.03f, -0.3f), ButtonType.Door);
 		Button ("OvenStart", g.transform, new Vector3 (-0.3f, 1.03f, -0.3f), ButtonType.Start);
@@ -322,10 +325,8 @@ static class GameScene {
 	}
 
 	static GameObject Dispenser () {
-		GameObject g = Make.Obj ("Dispenser");
-		Dispenser d = g.AddComponent<Dispenser> ();
-		d.DefaultState = MachineState.Ready;
-		Make.Body (g, new Vector3 (0, 1.8f, 0.3f), new Vector3 (0.6f, 0.6f, 0.3f), "Interactable");
+		Dispenser d = Machine<Dispenser> ("Dispenser", new Vector3 (0, 1.8f, 0.3f), new Vector3 (0.6f, 0.6f, 0.3f));
+		GameObject g = d.gameObject;
 		Button ("DispenserStart", g.transform, new Vector3 (0.2f, 1.55f, 0.1f), ButtonType.Start);
 		d.TextName = Make.Label ("DispenserName", g.transform);
 		d.TextValue = Make.Label ("DispenserPrice", g.transform);
