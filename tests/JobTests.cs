@@ -105,8 +105,7 @@ public class JobTests : Play {
 	/// <summary>Takes a cup from the cup dispenser's container and puts it into the machine.</summary>
 	void CupInto (string machine) {
 		Vector3 back = Player.transform.position;
-		Player.transform.position = new Vector3 (1, 0.5f, 2);
-		Do ("look Cup", "press Fire1", "wait 0.2");
+		Take ("Cup", new Vector3 (1, 0.5f, 2));
 		Player.transform.position = back;
 		Do ("look " + machine + "Body", "press Fire1", "wait 0.2");
 	}
@@ -243,8 +242,7 @@ public class JobTests : Play {
 		Assert.Equal ("patienceGreen", Find ("Anna Patience").GetComponent<MeshRenderer> ().sharedMaterial.name);
 		Do ("wait 2");
 		Assert.True (Spot (4, 3).WallObject.GetComponentInChildren<ArrowIndicator> ().IsActive ());
-		Player.transform.position = new Vector3 (1, 0.5f, 2);
-		Do ("look Cup", "press Fire1", "wait 0.2");
+		Take ("Cup", new Vector3 (1, 0.5f, 2));
 		Player.transform.position = new Vector3 (4, 0.5f, 2.1f);
 		Do ("look BarTopBody", "press Fire1", "wait 2.5");
 		Assert.Equal (108, GM.Game.Status.Money);

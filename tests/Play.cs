@@ -26,6 +26,12 @@ public abstract class Play : IDisposable {
 		foreach (string command in commands) Host.Execute (command);
 	}
 
+	/// <summary>Picks up the nearest item of that name, seen from there.</summary>
+	protected void Take (string item, Vector3 from) {
+		Player.transform.position = from;
+		Do ("look " + item, "press Fire1", "wait 0.2");
+	}
+
 	protected string Screen () {
 		StringWriter screen = new StringWriter ();
 		Engine.Output = screen;

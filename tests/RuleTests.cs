@@ -56,9 +56,11 @@ public class RuleTests : Play {
 		Assert.Contains (orders, o => o.OrderItems[0].IsDrink);
 	}
 
-	void Take (string item, Vector3 from) {
-		Player.transform.position = from;
-		Do ("look " + item, "press Fire1", "wait 0.2");
+	/// <summary>Starts the shop and talks to Anna once she stands at her order station.</summary>
+	void OrderFromAnna (int seed) {
+		Start (seed: seed);
+		Player.transform.position = new Vector3 (4, 0.5f, 2.1f);
+		Do ("wait 4", "look Customer Anna", "press Fire1");
 	}
 
 	void PutOnBar (int x) {
@@ -68,9 +70,8 @@ public class RuleTests : Play {
 
 	[Fact]
 	public void ASingleItemOnTheBarServesOnlyAOneItemOrderOfThatItem () {
-		Start (seed: 8);
-		Player.transform.position = new Vector3 (4, 0.5f, 2.1f);
-		Do ("wait 4", "look Customer Anna", "press Fire1", "wait 0.5");
+		OrderFromAnna (8);
+		Do ("wait 0.5");
 		Assert.Equal (new[] { ItemEnum.Cup, ItemEnum.Cookie }, ((CustomerOrder)Field (Find ("Customer Anna").GetComponent<Customer> (), "Order")).OrderItems.Select (i => i.Name));
 		Take ("Cup", new Vector3 (1, 0.5f, 2));
 		PutOnBar (4);
@@ -80,9 +81,8 @@ public class RuleTests : Play {
 
 	[Fact]
 	public void AServeTabMustHoldExactlyTheOrderedItems () {
-		Start (seed: 8);
-		Player.transform.position = new Vector3 (4, 0.5f, 2.1f);
-		Do ("wait 4", "look Customer Anna", "press Fire1", "wait 0.5");
+		OrderFromAnna (8);
+		Do ("wait 0.5");
 		Take ("ServeTab", new Vector3 (0, 0.5f, 2.1f));
 		PutOnBar (4);
 		GameObject tab = Find ("ServeTab");
@@ -107,9 +107,8 @@ public class RuleTests : Play {
 
 	[Fact]
 	public void CustomerLosesPatienceAndStopsCheckingTheBar () {
-		Start (seed: 1);
-		Player.transform.position = new Vector3 (4, 0.5f, 2.1f);
-		Do ("wait 4", "look Customer Anna", "press Fire1", "wait 40");
+		OrderFromAnna (1);
+		Do ("wait 40");
 		Customer anna = Find ("Customer Anna").GetComponent<Customer> ();
 		Assert.Equal ("patienceOrange", Find ("Anna Patience").GetComponent<MeshRenderer> ().sharedMaterial.name);
 		Do ("wait 20");
