@@ -58,16 +58,18 @@ namespace DG.Tweening {
 	}
 
 	public static class ShortcutExtensions {
-		public static Tween DOMoveX (this Transform target, float endValue, float duration) {
-			float from = 0;
-			return new Tween { target = target, duration = duration, begin = () => from = target.position.x,
-				apply = t => target.position = new Vector3 (from + (endValue - from) * t, target.position.y, target.position.z) }.Run ();
-		}
+		public static Tween DOMoveX (this Transform target, float endValue, float duration) => DOMove (target, 0, endValue, duration);
+		public static Tween DOMoveY (this Transform target, float endValue, float duration) => DOMove (target, 1, endValue, duration);
 
-		public static Tween DOMoveY (this Transform target, float endValue, float duration) {
+		/// <summary>Moves one world axis of the position there over the duration.</summary>
+		static Tween DOMove (Transform target, int axis, float endValue, float duration) {
 			float from = 0;
-			return new Tween { target = target, duration = duration, begin = () => from = target.position.y,
-				apply = t => target.position = new Vector3 (target.position.x, from + (endValue - from) * t, target.position.z) }.Run ();
+			return new Tween { target = target, duration = duration, begin = () => from = target.position[axis],
+				apply = t => {
+					Vector3 position = target.position;
+					position[axis] = from + (endValue - from) * t;
+					target.position = position;
+				} }.Run ();
 		}
 
 		/// <summary>Moves the local position to endValue in numJumps hops of jumpPower height.</summary>
