@@ -29,8 +29,8 @@ static class GameScene {
 		Resource ("BeanBag", ItemEnum.BeanBag, ResourceEnum.Beans).transform.position = new Vector3 (-2.5f, 0.2f, 1.5f);
 		Resource ("MilkCarton", ItemEnum.MilkCarton, ResourceEnum.Milk).transform.position = new Vector3 (-1.5f, 0.2f, 1.5f);
 		Player ();
-		Customer ("Anna", -2, 1f);
-		Customer ("Ben", 2, 0f);
+		Customer ("Anna", -2, 1f, 1);
+		Customer ("Ben", 2, 0f, 2);
 		Interface ();
 	}
 
@@ -351,7 +351,7 @@ static class GameScene {
 		camera.AddComponent<MouseController> ();
 	}
 
-	static void Customer (string name, float x, float chance) {
+	static void Customer (string name, float x, float chance, int patternID) {
 		GameObject g = Make.Solid ("Customer " + name, null, new Vector3 (x, 0.9f, 12), new Vector3 (0.6f, 1.8f, 0.6f), "NPC");
 		g.tag = "Customer";
 		Customer customer = g.AddComponent<Customer> ();
@@ -382,6 +382,7 @@ static class GameScene {
 			}
 		}
 		Make.Field (customer, "Pattern", pattern);
+		Make.Field (customer, "PatternID", patternID);
 	}
 
 	static void Interface () {

@@ -15,9 +15,9 @@ static class MenuScene {
 		Make.Btn ("Twitter", canvas.transform, "Twitter", events.TwitterUrl, 960, 240);
 		Make.Btn ("Itch", canvas.transform, "itch.io", events.ItchUrl, 1160, 240);
 
-		GameObject build = Make.Obj ("BuildControl", canvas.transform, tag: "BUILDCONTROL");
-		build.AddComponent<BuildControl> ();
-		build.AddComponent<BuildContoller> ().AlphaText = Make.Label ("BuildText", canvas.transform, "", 960, 90);
+		Make.Obj ("BuildControl", tag: "BUILDCONTROL").AddComponent<BuildControl> ();
+		Text buildText = Make.Label ("BuildText", canvas.transform, "", 960, 90);
+		buildText.gameObject.AddComponent<BuildContoller> ().AlphaText = buildText;
 
 		GameObject paralax = Make.Ui ("Paralax", canvas.transform, 960, 540);
 		Paralax p = paralax.AddComponent<Paralax> ();

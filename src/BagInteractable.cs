@@ -103,7 +103,7 @@ public class BagInteractable : Interactable {
 		}
 
 		if (Obj.GetComponent<Item> ()) {
-			Obj.GetComponent<Item> ().Stats = Stats;
+			Obj.GetComponent<Item> ().Stats = Stats?.Copy ();
 		} else {
 			print ("Couldnt fetch item, are you sure?");
 		}

@@ -7,4 +7,9 @@ using UnityEngine;
 public class BuildControl : MonoBehaviour {
 	public bool RunAsStable;
 	public bool DRMUnLocked;
+
+	// The settings travel from the menu into the game scene.
+	void Awake () {
+		DontDestroyOnLoad (gameObject);
+	}
 }

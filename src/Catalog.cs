@@ -237,6 +237,11 @@ public class ItemStats {
 	public float XP;
 	public float ConsumeTime;
 	public ResourceEnum ResourceType;
+
+	// Each spawned or delivered item gets its own copy, so using one leaves the others as they are.
+	public ItemStats Copy () {
+		return (ItemStats)MemberwiseClone ();
+	}
 }
 
 [Serializable]

@@ -217,7 +217,7 @@ public class LocationController : MonoBehaviour
 
         //Set Stats
         objectz.GetComponent<Item>().ItemName = ItemName;
-        objectz.GetComponent<Item>().Stats = GM.Catalog.GetItemStats(ItemName);
+        objectz.GetComponent<Item>().Stats = GM.Catalog.GetItemStats(ItemName).Copy();
     }
 
     /// <summary>

@@ -85,6 +85,7 @@ public class NPC : Character
     public override void Start()
     {
         base.Start();
+        SetPattern(PatternID);
         WorldExit = GameObject.FindGameObjectWithTag("Finish");
         Popup.Hide();
     }

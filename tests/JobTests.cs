@@ -18,6 +18,7 @@ public class JobTests : Play {
 		Assert.NotNull (Spot (3, 3).WallObject.GetComponent<BarTop> ());
 		Assert.Contains ("Loaded Unity Editor Data", Screen ());
 		Assert.Contains ("Build map in: ", Log.ToString ());
+		Assert.Contains ("Stable set to False", Log.ToString ());
 		Assert.Empty (Engine.Exceptions);
 	}
 
@@ -128,6 +129,7 @@ public class JobTests : Play {
 		Assert.Equal (LiquidEnum.Coffee, cup.CurrentLiquid);
 		Assert.Equal ("flCoffee", cup.Filling[2].GetComponent<MeshRenderer> ().sharedMaterial.name);
 		Assert.True (cup.ParticleObject.GetComponent<ParticleSystem> ().emission.enabled);
+		Assert.Equal (0, Engine.SceneObjects.First (g => g.name == "Cup(Clone)" && g != cup.gameObject).GetComponent<CupNormal> ().Stats.Spec);
 		Assert.Equal ("lightDone", machine.Lights[0].GetComponent<MeshRenderer> ().sharedMaterial.name);
 		Assert.True (Notified ("Machine is on cooldown"));
 		Do ("look Cup", "press Fire1", "wait 0.2");
@@ -382,24 +384,29 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void PatternEditorSavesAnHourThatNpcSetPatternLoads () {
+	public void PatternEditorEditsAnNpcsPatternThatTheShopThenFollows () {
+		Start ();
+		Do ("wait 0.1");
+		Assert.Contains ("Saved 1", Log.ToString ());
 		Start (2);
-		Do ("wait 0.1", "set PatternID 3", "click 2", "set HourState[5] Sleeping", "set HourChance[5] 0.25", "click Settings", "set HomeX 12", "click Save");
+		Do ("wait 0.1", "set PatternID 1", "click 2");
+		Assert.Contains ("text CurrentDay: Selected day: Wednesday", Screen ());
+		Do ("click 0");
+		Assert.Contains ("slider HourChance: 1", Screen ().Split ('\n').Where (l => l.StartsWith ("slider HourChance")).ElementAt (5));
+		Do ("set HourState[5] Sleeping", "set HourChance[5] 0", "click Settings", "set BedX 12", "set BedY -5", "click Save");
 		string screen = Screen ();
-		Assert.Contains ("text LoadedVersion: Currently Loaded: 3", screen);
-		Assert.Contains ("text CurrentDay: Selected day: Wednesday", screen);
+		Assert.Contains ("text LoadedVersion: Currently Loaded: 1", screen);
 		Assert.Contains ("text IsDefault: Is Default file: False", screen);
-		Assert.Equal (12, Find ("HomeMarker").transform.localPosition.x);
-		Assert.True (File.Exists (Path.Combine (Data, "pattern_3.txt")));
-		Do ("click 2");
+		Assert.Equal (12, Find ("BedMarker").transform.localPosition.x);
+		Do ("click 0");
 		Assert.Contains ("dropdown HourState: Sleeping", Screen ().Split ('\n').Where (l => l.StartsWith ("dropdown")).ElementAt (5));
-		Start (1);
+		Start ();
 		Customer anna = Find ("Customer Anna").GetComponent<Customer> ();
-		anna.SetPattern (3);
-		NPCPattern pattern = (NPCPattern)Field (anna, "Pattern");
-		Assert.Equal (PatternState.Sleeping, pattern.Schedule[2].Activities[5].State);
-		Assert.Equal (0.25f, pattern.Schedule[2].Activities[5].ChanceToCustomer);
-		Assert.Equal (12, pattern.GetLocation (PatternLocations.Home).Location[0]);
+		Do ("wait 2");
+		Assert.Equal (NPCState.Pattern, Field (anna, "NPCState"));
+		Assert.Equal (PatternState.Sleeping, Field (anna, "CurPatternState"));
+		Assert.Equal (new Vector3 (12, 0, -5), Field (anna, "Target"));
+		Assert.True (anna.transform.position.x > -1);
 	}
 
 	[Fact]

@@ -44,6 +44,33 @@ public class RuleTests : Play {
 		Assert.True (File.Exists (Path.Combine (Data, "savedGame.txt")));
 		Do ("gui Continue");
 		Assert.False (GM.State.Paused);
+		Start ();
+		Assert.True (GM.Game.Stable);
+		Start (0);
+		Do ("click Play", "wait 0.1");
+		Assert.False (GM.Game.Stable);
+	}
+
+	[Fact]
+	public void EachDeliveredBeanBagPoursOnlyItsOwnBeans () {
+		Start ();
+		Player.transform.position = new Vector3 (-1, 0.5f, 2.1f);
+		Do ("wait 1", "look ComputerBody", "press DownArrow", "press DownArrow", "press DownArrow", "press DownArrow", "press RightArrow", "press RightArrow", "press Use", "wait 40");
+		BagInteractable bag = Find ("Bag(Clone)").GetComponent<BagInteractable> ();
+		CoffeeMachine machine = Spot (-3, 3).TableObject.GetComponent<CoffeeMachine> ();
+		Do ("look Bag", "press Use", "wait 0.3");
+		PourBeanBag ();
+		Assert.Equal (100, machine.BuildStats.Contents);
+		ResourceItem second = bag.ShowItems ().Single ().GetComponent<ResourceItem> ();
+		Assert.Equal (50, second.Stats.Contents);
+		machine.BuildStats.Contents = 70;
+		Do ("press Fire2", "wait 0.5");
+		Player.transform.position = new Vector3 (-1, 0.5f, 2.1f);
+		Do ("look Bag", "press Use", "wait 0.3");
+		PourBeanBag ();
+		Assert.Same (second.gameObject, Player.HoldObj);
+		Assert.Equal (100, machine.BuildStats.Contents);
+		Assert.Equal (20, second.Stats.Contents);
 	}
 
 	[Fact]
@@ -61,6 +88,11 @@ public class RuleTests : Play {
 		Start (seed: seed);
 		Player.transform.position = new Vector3 (4, 0.5f, 2.1f);
 		Do ("wait 4", "look Customer Anna", "press Fire1");
+	}
+
+	void PourBeanBag () {
+		Player.transform.position = new Vector3 (-2.5f, 0.5f, 0.7f);
+		Do ("look CoffeeMachineBody", "press Fire1");
 	}
 
 	void PutOnBar (int x) {

@@ -62,9 +62,10 @@ namespace UnityEngine {
 		public static void LoadScene (int index) {
 			if (!Scenes.TryGetValue (index, out Action build)) throw new ArgumentException ("No scene " + index);
 			foreach (GameObject g in sceneObjects.ToArray ()) {
-				if (g.m_Transform.m_Parent is null) DestroyNow (g);
+				if (g.m_Transform.m_Parent is null && !g.keepOnLoad) DestroyNow (g);
 			}
-			ClearScene ();
+			// What is left, with its components, coroutines and invokes, is kept on load.
+			tickers.Clear ();
 			SceneIndex = index;
 			Time.timeSinceLevelLoadStart = Time.time;
 			loading = true;

@@ -32,6 +32,9 @@ namespace UnityEngine {
 			if (o) Engine.ScheduleDestroy (o);
 		}
 
+		/// <summary>A root object so marked is not ended by the next scene loads.</summary>
+		public static void DontDestroyOnLoad (Object target) => (target is Component c ? c.gameObject : (GameObject)target).keepOnLoad = true;
+
 		public static GameObject Instantiate (GameObject original) => Engine.Instantiate (original, null, false, Vector3.zero, Quaternion.identity);
 		public static GameObject Instantiate (GameObject original, Vector3 position, Quaternion rotation) => Engine.Instantiate (original, null, true, position, rotation);
 		public static GameObject Instantiate (GameObject original, Transform parent) => Engine.Instantiate (original, parent, false, Vector3.zero, Quaternion.identity);
@@ -42,7 +45,7 @@ namespace UnityEngine {
 		internal Transform m_Transform;
 		internal string m_Tag = "Untagged";
 		internal bool m_Active = true;
-		internal bool inScene;
+		internal bool inScene, keepOnLoad;
 		public int layer;
 
 		public GameObject () : this ("New Game Object") { }
