@@ -241,7 +241,7 @@ public class RuleTests : Play {
 		Do ("wait 1");
 		Spot (-3, 3).TableObject.GetComponent<CoffeeMachine> ().BuildStats.Contents = 70;
 		Take ("BeanBag", new Vector3 (-2.5f, 0.5f, 0.7f));
-		Do ("look CoffeeMachineBody", "press Fire1");
+		PourBeanBag ();
 		Assert.Equal (100, Spot (-3, 3).TableObject.GetComponent<CoffeeMachine> ().BuildStats.Contents);
 		Assert.Equal (20, Player.HoldObj.GetComponent<ResourceItem> ().Stats.Contents);
 	}
