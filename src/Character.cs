@@ -87,7 +87,9 @@ public class Character : MonoBehaviour {
                 ThrowForce += Time.deltaTime;
             }
 
-            if (Input.GetButtonUp("Fire2")) {
+            // Read from the button's state, which a physics step sees even when the release frame
+            // had none.
+            if (ThrowForce > 0f && !Input.GetButton("Fire2")) {
                 // Releasing the button before half a second of holding drops instead of throwing;
                 // the held time itself is the throw force.
                 if (ThrowForce < 0.5f) {

@@ -9,7 +9,7 @@ public class Customer : NPC {
 
 	private CustomerOrder Order;
 	private int OrderValue;
-	private int RatingValue;
+	private float RatingValue;
 
 	private bool IsConsuming;
 	private float Patience;
@@ -180,8 +180,8 @@ public class Customer : NPC {
 	private void CheckOrder () {
 		LocationController Place = CurLocation.GetComponent<LocationController>();
 		GameObject BarItem = Place.GetItem(BuildType.Wall);
-		BeansObject Bar = Place.WallObject.GetComponentInChildren<BeansObject>();
-		if (Bar.Indicator && !Bar.Indicator.IsActive () && GM.Game.Tutorials.GotOrderOnBar == false) {
+		BeansObject Bar = Place.WallObject ? Place.WallObject.GetComponentInChildren<BeansObject>() : null;
+		if (Bar && Bar.Indicator && !Bar.Indicator.IsActive () && GM.Game.Tutorials.GotOrderOnBar == false) {
 			BarIndicator = Bar.Indicator;
 			BarIndicator.Activate (true);
 		}
@@ -246,9 +246,8 @@ public class Customer : NPC {
 			Item[] Items = BarItem.GetComponent<Interactable>().ShowItems(true);
 			foreach (Item Item in Items) {
 				OrderValue += Mathf.RoundToInt(ValueItem(Item));
-				// Each item's rating is divided by the count with integer division, so ratings 3
-				// and 4 on two items give 1 + 2 = 3.
-				RatingValue += Mathf.RoundToInt(RateItem(Item))/Items.Length;
+				// Each item adds its share, so ratings 3 and 4 on two items give 3.5.
+				RatingValue += Mathf.RoundToInt(RateItem(Item))/(float)Items.Length;
 			}
 		}
 		else {

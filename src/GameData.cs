@@ -128,7 +128,8 @@ public class Status {
 	}
 		
 	public void AddRating(float Rating) {
-		// Fills the first free slot of today; when all 250 are used, today's ratings are wiped.
+		// Fills the first free slot of today; when all 250 are used, today's ratings are wiped and
+		// the new rating starts the day again.
 		for (int i = 0; i < 250; i++) {
 			if (RatingArray [(int)GetDay (0)] [i] == -1.0f) {
 				RatingArray [(int)GetDay (0)] [i] = Rating;
@@ -139,6 +140,7 @@ public class Status {
 
 		GameController.DoNotification (new Notification ("Please notify developer: Rating Overflow", NotificationType.System, 5.0f, 0.8f));
 		ClearDayRating (GetDay (0));
+		AddRating (Rating);
 	}
 
 	private void CalcRating() {

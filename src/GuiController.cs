@@ -23,6 +23,7 @@ public class GuiController : MonoBehaviour {
 	int width = 175, height = 25;
 	int padding = 5;
 	private Vector2 size;
+	private Rect PauseRect;
 
 	void Start () {
 		GM = this.GetComponent<GameController>();
@@ -107,7 +108,11 @@ public class GuiController : MonoBehaviour {
 
 	void AddWindowUI (int pos, Vector2 size, string text) {
 		if (!GM.State.guiDisabled) {
-			GUI.Window(0, new Rect(GetPos(pos, width, height), size), PauseWindow, "Paused");
+			// The window is placed once and then keeps where it is dragged to.
+			if (PauseRect.width == 0) {
+				PauseRect = new Rect(GetPos(pos, width, height), size);
+			}
+			PauseRect = GUI.Window(0, PauseRect, PauseWindow, "Paused");
 		}
 
 	}

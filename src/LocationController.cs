@@ -591,13 +591,17 @@ public class LocationController : MonoBehaviour
 
 
     /// <summary>
-    /// Returns the item at the object's first interaction point, or null. Throws if the given
-    /// object is null or the Interactable has no points.
+    /// Returns the item at the object's first interaction point, or null, also for an empty slot.
+    /// Throws if the Interactable has no points.
     /// </summary>
     GameObject CheckLocationForItem(GameObject ParentObj)
        {
         //Get first point, then see if there is an item there.
-        if (ParentObj.GetComponent<Interactable>())
+        if (!ParentObj)
+        {
+            return null;
+        }
+        else if (ParentObj.GetComponent<Interactable>())
         {
             return ParentObj.GetComponent<Interactable>().Pointz[0].GetComponent<Point>().Item;
         }

@@ -18,7 +18,16 @@ public class MilkMachine : Machine
 
         if(State == MachineState.Ready)
         {
-            // ResourceCosts holds the cost of the last product made, 0 before the first.
+            // The stock must cover what DoMachine charges: the drink of each cup on the machine.
+            ResourceCosts = 0;
+            foreach (Point Point in Pointz)
+            {
+                if (Point.Item != null && Point.Item.GetComponent<CupNormal>() != null)
+                {
+                    LiquidEnum Liquid = Point.Item.GetComponent<CupNormal>().CurrentLiquid;
+                    ResourceCosts += Liquid == LiquidEnum.Coffee ? CafeAuLaitCosts : (Liquid == LiquidEnum.Espresso ? CapuchinnoCosts : 0);
+                }
+            }
             if (HasResource(ResourceCosts))
             {
                 StartCoroutine(DoMachine());
@@ -44,13 +53,13 @@ public class MilkMachine : Machine
         //Process here
         float waitTime = 10;
 
-        // Each cup that holds liquid is converted and charged separately; a point without a cup
-        // still shows the hint.
+        // Each cup of coffee or espresso is converted and charged separately; a point with another
+        // cup still shows the hint.
         foreach (Point Point in Pointz)
         {
             if(Point.Item != null)
             {
-                if(Point.Item.GetComponent<CupNormal>() != null && Point.Item.GetComponent<CupNormal>().CurrentLiquid != LiquidEnum.Empty)
+                if(Point.Item.GetComponent<CupNormal>() != null && (Point.Item.GetComponent<CupNormal>().CurrentLiquid == LiquidEnum.Coffee || Point.Item.GetComponent<CupNormal>().CurrentLiquid == LiquidEnum.Espresso))
                 {
                     var Liquid = Point.Item.GetComponent<CupNormal>().CurrentLiquid;
 
@@ -60,8 +69,6 @@ public class MilkMachine : Machine
                         ResourceCosts = CafeAuLaitCosts;
                     }else if(Liquid == LiquidEnum.Espresso)
                     {
-                        // Any other liquid keeps the previous ToCreate, or the default value on
-                        // the first run.
                         ToCreate = LiquidEnum.Capuccino;
                         ResourceCosts = CapuchinnoCosts;
                     }

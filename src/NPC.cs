@@ -53,6 +53,7 @@ public class NPC : Character
     protected NPCPattern Pattern;
     private PatternState CurPatternState = PatternState.Spawned;
     private int LastHour;
+    private IEnumerator IdleCooldown;
 
     public override void Awake()
     {
@@ -565,14 +566,15 @@ public class NPC : Character
                 {
                     Animator.SetInteger("Animation_int", 0);
                 }
-                StartCoroutine(CooldownIdle(10f));
+                IdleCooldown = CooldownIdle(10f);
+                StartCoroutine(IdleCooldown);
             }
         }
         else
         {
             if (Idling)
             {
-                StopCoroutine(CooldownIdle(10f));
+                StopCoroutine(IdleCooldown);
                 Animator.SetInteger("Animation_int", 0);
                 Idling = false;
             }

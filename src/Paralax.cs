@@ -13,7 +13,7 @@ public class Paralax : MonoBehaviour
     /// Mouse position is turned into -0.5..0.5 from screen center on each axis, then scaled into a
     /// layer offset.
     /// </summary>
-    void OnGUI()
+    void Update()
     {
         float mousex = Input.mousePosition.x;
         float mousey = Input.mousePosition.y;

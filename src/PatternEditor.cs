@@ -122,11 +122,12 @@ public class PatternEditor : MonoBehaviour
     }
     void ChangeLoad()
     {
-        // An empty field is ignored so the user can clear it while typing a new number.
+        // An empty field is ignored so the user can clear it while typing a new number; so is
+        // text that is not a whole number yet, such as a lone minus sign.
         if (LoadedPatternField.text.Length > 0)
         {
-            int i = int.Parse(LoadedPatternField.text);
-            if(i != PatternID)
+            int i;
+            if(int.TryParse(LoadedPatternField.text, out i) && i != PatternID)
             {
                 PatternID = i;
                 Load();

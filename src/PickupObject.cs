@@ -12,15 +12,18 @@ public class PickupObject : MonoBehaviour {
 
 
 	/// <summary>
-	/// Any collider entering the trigger counts as the player being in range, and any exit clears
-	/// it.
+	/// The player entering the trigger puts it in range, and the player leaving clears it.
 	/// </summary>
 	void OnTriggerEnter(Collider other){
-		hasPlayer = true;
+		if (other.CompareTag ("Player")) {
+			hasPlayer = true;
+		}
 	}
 
 	void OnTriggerExit(Collider other){
-		hasPlayer = false;
+		if (other.CompareTag ("Player")) {
+			hasPlayer = false;
+		}
 	}
 
 	void Update(){

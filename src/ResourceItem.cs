@@ -39,7 +39,9 @@ public class ResourceItem : Item
                     energyToTransport = Stats.Contents;
                 }
                 Stats.Contents -= Mathf.RoundToInt(energyToTransport);
-                Display.SetLevel(Stats.Contents);
+                if (Display) {
+                    Display.SetLevel(Stats.Contents);
+                }
                 machine.BuildStats.Contents += Mathf.RoundToInt(energyToTransport);
                 machine.ResourceDisplay.SetLevel(machine.BuildStats.Contents);
             }

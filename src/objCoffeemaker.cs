@@ -8,6 +8,7 @@ public class objCoffeemaker : interactController {
 	public AudioSource sndError;
     public Material CoffeeRegular;
     public Material empty;
+    private IEnumerator timer;
 
     /// <summary>
     /// The wait follows the running sound's clip length minus 5.3 seconds. A clip shorter than that
@@ -71,9 +72,14 @@ public class objCoffeemaker : interactController {
             if(sndRunning && !sndRunning.isPlaying){
                 sndRunning.Play();
             }
-            // A coroutine starts on every frame spent in working, so several can run at once and
-            // each one checks the points.
-            StartCoroutine (workingTime());
+            // One timer runs for each spell in working; it stops when the state moves on.
+            if(timer == null){
+                timer = workingTime();
+                StartCoroutine (timer);
+            }
+        }else if(timer != null){
+            StopCoroutine (timer);
+            timer = null;
         }
     }
 }

@@ -115,11 +115,11 @@ public class objController : MonoBehaviour {
 
 			//Set the hold position to the proper location for items
 
-			Vector3 itemHoldPosition = rootObject.transform.position + Camera.main.transform.forward * objDistance + new Vector3(0f,Camera.main.transform.position.y - 0.25f,0f);
+			Vector3 itemHoldPosition = rootObject.transform.position + Camera.main.transform.forward * objDistance + new Vector3(0f,Camera.main.transform.position.y - rootObject.transform.position.y - 0.25f,0f);
 
 			// The target is the holder's position plus objDistance along the camera's forward,
-			// raised by the camera's height minus 0.25. For example, a root at y 0 and a camera at
-			// y 1.6 add 1.35 of height.
+			// raised to the camera's height minus 0.25. For example, a camera at y 1.6 gives 1.35,
+			// wherever the holder stands.
 			transform.position = Vector3.SmoothDamp (transform.position, itemHoldPosition, ref holdVelocity, smoothTime);
 			//Ensure the object is facing the player
 
@@ -137,9 +137,10 @@ public class objController : MonoBehaviour {
 				dropCounter += Time.deltaTime;
 			}
 
-			if (Input.GetMouseButtonUp (1)) {
+			if (dropCounter > 0f && !Input.GetMouseButton (1)) {
 				// A release under 0.5 s drops the item. A longer hold throws it, with the seconds
-				// held passed on as the force.
+				// held passed on as the force. The release is read from the button's state, which
+				// a physics step sees even when the release frame had none.
 				if (dropCounter < 0.5f) {
 					dropItem ();
 				}else {

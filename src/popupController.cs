@@ -92,7 +92,7 @@ public class popupController : MonoBehaviour {
                 return Offset;
             case 3:
                 ItemCount++;
-                Offset = new Vector3(-0.25f, 0.75f, 0) + Offset;
+                Offset = new Vector3(-0.25f, -0.25f, 0) + Offset;
                 return Offset;
 
             default:

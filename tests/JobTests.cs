@@ -99,6 +99,15 @@ public class JobTests : Play {
 		Do ("hold Fire2 1", "wait 1");
 		Assert.Null (Player.HoldObj);
 		Assert.True (cup.GetComponent<Rigidbody> ().useGravity);
+		Do ("look Cup", "press Fire1", "wait 0.3");
+		Assert.NotNull (Player.HoldObj);
+		Time.fixedDeltaTime = 0.04f;
+		try {
+			Do ("hold Fire2 0.12", "wait 0.1");
+		} finally {
+			Time.fixedDeltaTime = 0.02f;
+		}
+		Assert.Null (Player.HoldObj);
 		Do ("look BarTopBody", "press Fire1");
 		Assert.Contains ("Tried to interact without an holdobj", Log.ToString ());
 	}
@@ -151,6 +160,10 @@ public class JobTests : Play {
 		MilkMachine machine = Spot (-2, 3).TableObject.GetComponent<MilkMachine> ();
 		Assert.Equal (LiquidEnum.CafeAuLait, machine.Pointz[0].Item.GetComponent<CupNormal> ().CurrentLiquid);
 		Assert.Equal (42, machine.BuildStats.Contents);
+		Do ("wait 10", "press Fire1");
+		Assert.True (Notified ("Did you place a cup of coffee?"));
+		Assert.Equal (LiquidEnum.CafeAuLait, machine.Pointz[0].Item.GetComponent<CupNormal> ().CurrentLiquid);
+		Assert.Equal (42, machine.BuildStats.Contents);
 	}
 
 	[Fact]
@@ -185,12 +198,19 @@ public class JobTests : Play {
 	[Fact]
 	public void BeanBagRefillsTheCoffeeMachine () {
 		Start ();
+		Find ("MilkCartonLevel").SetActive (false);
 		Player.transform.position = new Vector3 (-2.5f, 0.5f, 0.7f);
 		Do ("wait 1", "look BeanBag", "press Fire1", "wait 0.2", "look CoffeeMachineBody", "press Fire1");
 		Assert.Equal (100, Spot (-3, 3).TableObject.GetComponent<CoffeeMachine> ().BuildStats.Contents);
 		Assert.Equal (0, Player.HoldObj.GetComponent<ResourceItem> ().Stats.Contents);
 		Do ("look MilkMachineBody", "press Fire1");
 		Assert.True (Notified ("Wrong resource, add Milk instead"));
+		Do ("press Fire2", "wait 0.5");
+		Take ("MilkCarton", new Vector3 (-1.5f, 0.5f, 0.7f));
+		Player.transform.position = new Vector3 (-2, 0.5f, 2);
+		Do ("look MilkMachineBody", "press Fire1");
+		Assert.Equal (100, Spot (-2, 3).TableObject.GetComponent<MilkMachine> ().BuildStats.Contents);
+		Assert.Equal (0, Player.HoldObj.GetComponent<ResourceItem> ().Stats.Contents);
 	}
 
 	[Fact]
@@ -479,5 +499,39 @@ public class JobTests : Play {
 		Assert.Equal ("coffee", mugState.childObject.GetComponent<MeshRenderer> ().sharedMaterial.name);
 		Assert.False (emote.GetComponent<Canvas> ().enabled);
 		Assert.False (face.active);
+		coffee.state = "ready";
+		mugState.childObject.GetComponent<MeshRenderer> ().sharedMaterial = coffee.empty;
+		button.GetComponent<objController> ().state = "doInteract";
+		Do ("wait 1");
+		Assert.Equal ("working", coffee.state);
+
+		Player.transform.position = new Vector3 (0, 2.5f, 0);
+		Player.GetComponent<Rigidbody> ().isKinematic = true;
+		GameObject carried = new GameObject ("OldCarried");
+		carried.AddComponent<Rigidbody> ();
+		objController carriedState = carried.AddComponent<objController> ();
+		carriedState.rootObject = Player.gameObject;
+		carriedState.state = "heldItem";
+		Do ("wait 1");
+		Transform eye = Camera.main.transform;
+		Assert.Equal (eye.position.y - 0.25f + eye.forward.y, carried.transform.position.y, 1);
+		Time.fixedDeltaTime = 0.04f;
+		try {
+			Do ("hold Fire2 0.12", "wait 0.1");
+		} finally {
+			Time.fixedDeltaTime = 0.02f;
+		}
+		Assert.Equal ("idle", carriedState.state);
+
+		GameObject prop = new GameObject ("OldProp");
+		prop.transform.position = new Vector3 (5, 0, -1);
+		prop.AddComponent<Rigidbody> ().isKinematic = true;
+		prop.AddComponent<BoxCollider> ().isTrigger = true;
+		prop.AddComponent<PickupObject> ().player = Player.transform;
+		Do ("wait 0.1", "press Fire1");
+		Assert.Null (prop.transform.parent);
+		Player.transform.position = new Vector3 (5, 0.5f, -1);
+		Do ("wait 0.1", "press Fire1");
+		Assert.Same (Player.transform, prop.transform.parent);
 	}
 }

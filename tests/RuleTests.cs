@@ -131,10 +131,20 @@ public class RuleTests : Play {
 		Do ("wait 2.5");
 		Assert.Equal (100, GM.Game.Status.Money);
 		Take ("Cookie", new Vector3 (-2, 0.5f, -4));
+		Player.HoldObj.GetComponent<Item> ().Stats.Quality = 71;
 		Player.transform.position = new Vector3 (4, 0.5f, 2.1f);
 		Do ("look ServeTab", "press Fire1", "wait 2.5");
 		Assert.Equal (100 + Mathf.RoundToInt ((5 + 4) * 1.5f), GM.Game.Status.Money);
-		Assert.Equal (Mathf.RoundToInt (80 / 2) + Mathf.RoundToInt (70 / 2), GM.Game.Status.Rating);
+		Assert.Equal (76, GM.Game.Status.Rating);
+	}
+
+	[Fact]
+	public void AFourItemOrderShowsOneItemInEachCornerOfThePopup () {
+		OrderFromAnna (36);
+		Do ("wait 0.5");
+		Item[] shown = Find ("Anna Order").GetComponentsInChildren<Item> ();
+		Assert.Equal (4, shown.Length);
+		Assert.Equal (new Vector3 (-0.25f, -0.25f, 0), shown[3].transform.localPosition);
 	}
 
 	[Fact]
@@ -227,12 +237,15 @@ public class RuleTests : Play {
 		Assert.Equal (0, machine.BuildStats.Contents);
 		Do ("wait 21");
 		MilkMachine milk = Spot (-2, 3).TableObject.GetComponent<MilkMachine> ();
-		milk.BuildStats.Contents = 4;
+		milk.BuildStats.Contents = 7;
 		Do ("look Cup", "press Fire1", "wait 0.2");
 		Player.transform.position = new Vector3 (-2, 0.5f, 2);
-		Do ("look MilkMachineBody", "press Fire1", "look MilkMachineStart", "press Fire1", "wait 21", "press Fire1");
-		Assert.Equal (-4, milk.BuildStats.Contents);
+		Do ("look MilkMachineBody", "press Fire1", "look MilkMachineStart", "press Fire1");
+		Assert.Equal (7, milk.BuildStats.Contents);
 		Assert.True (Notified ("Not enough resources"));
+		milk.BuildStats.Contents = 8;
+		Do ("press Fire1");
+		Assert.Equal (0, milk.BuildStats.Contents);
 	}
 
 	[Fact]
