@@ -101,15 +101,20 @@ public class JobTests : Play {
 		Assert.True (cup.GetComponent<Rigidbody> ().useGravity);
 		Do ("look Cup", "press Fire1", "wait 0.3");
 		Assert.NotNull (Player.HoldObj);
+		ReleaseFire2BetweenPhysicsSteps ();
+		Assert.Null (Player.HoldObj);
+		Do ("look BarTopBody", "press Fire1");
+		Assert.Contains ("Tried to interact without an holdobj", Log.ToString ());
+	}
+
+	/// <summary>Holds the right button with one physics step every other frame; it comes up on a frame without one.</summary>
+	void ReleaseFire2BetweenPhysicsSteps () {
 		Time.fixedDeltaTime = 0.04f;
 		try {
 			Do ("hold Fire2 0.12", "wait 0.1");
 		} finally {
 			Time.fixedDeltaTime = 0.02f;
 		}
-		Assert.Null (Player.HoldObj);
-		Do ("look BarTopBody", "press Fire1");
-		Assert.Contains ("Tried to interact without an holdobj", Log.ToString ());
 	}
 
 	/// <summary>Takes a cup from the cup dispenser's container and puts it into the machine.</summary>
@@ -515,12 +520,7 @@ public class JobTests : Play {
 		Do ("wait 1");
 		Transform eye = Camera.main.transform;
 		Assert.Equal (eye.position.y - 0.25f + eye.forward.y, carried.transform.position.y, 1);
-		Time.fixedDeltaTime = 0.04f;
-		try {
-			Do ("hold Fire2 0.12", "wait 0.1");
-		} finally {
-			Time.fixedDeltaTime = 0.02f;
-		}
+		ReleaseFire2BetweenPhysicsSteps ();
 		Assert.Equal ("idle", carriedState.state);
 
 		GameObject prop = new GameObject ("OldProp");
