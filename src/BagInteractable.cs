@@ -97,9 +97,9 @@ public class BagInteractable : Interactable {
 
 		// A package prefab is used in preference to the bare object.
 		if (Objects.Package != null) {
-			Obj = (GameObject)Instantiate (Objects.Package);
+			Obj = Instantiate (Objects.Package);
 		} else {
-			Obj = (GameObject)Instantiate (Objects.Object);
+			Obj = Instantiate (Objects.Object);
 		}
 
 		if (Obj.GetComponent<Item> ()) {

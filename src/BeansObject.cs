@@ -259,11 +259,11 @@ public class BeansObject : MonoBehaviour {
 			NewThing = GM.Catalog.Master.Package;
 		}
 
-		GameObject X = (GameObject)Instantiate (NewThing, transform.position, Quaternion.identity);
-		X.GetComponent<BeansObject>().BuildStats = BuildStats;
+		GameObject NewPackage = Instantiate (NewThing, transform.position, Quaternion.identity);
+		NewPackage.GetComponent<BeansObject>().BuildStats = BuildStats;
 
 
-		return X;
+		return NewPackage;
 	}
 
 	/// <summary>

@@ -84,7 +84,7 @@ public class GameController : MonoBehaviour {
 		for (int zone = 0; zone < Game.Shop.Zones.Length; zone++) {
 			for (int loc = 0; loc < Game.Shop.Zones [zone].Locations.Length; loc++) {
 				// Init Data
-				Game.Shop.Zones [zone].Locations [loc].Index = vTools.V2Int (new Vector2 ((float) zone, (float) loc));
+				Game.Shop.Zones [zone].Locations [loc].Index = vTools.V2Int (new Vector2 (zone, loc));
 
 				// Create the point
 				GameObject tPlaceHolder = Instantiate (Catalog.Master.Location, (Game.Shop.Zones [zone].Locations [loc].GetPosition()), Quaternion.identity);
