@@ -17,7 +17,6 @@ public class Customer : NPC {
 
 	public override void Awake () {
 		base.Awake();
-		int[] Levels = new int[] {1, 15, 35};
 		CharacterModel = Charmodels[UnityEngine.Random.Range(0, Charmodels.Length)];
 		CharacterModel.SetActive(true);
 	}
@@ -61,8 +60,7 @@ public class Customer : NPC {
 				yield break;
 			}
 
-			GameObject[] Objects = new GameObject[4];
-			Objects = CurLocation.GroundObject.GetComponentInChildren<Interactable>().ShowItems();
+			GameObject[] Objects = CurLocation.GroundObject.GetComponentInChildren<Interactable>().ShowItems();
 			foreach (GameObject Object in Objects) {
 				if (Object) {
 					if (Object.GetComponent<Item>().ItemName == ItemEnum.ServeTab) {

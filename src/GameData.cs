@@ -122,9 +122,7 @@ public class Status {
 	public Weekdays GetDay(int Offset = 0) {
 		// Adding 7 keeps the value non-negative for offsets up to 7, e.g. Day 1, Offset 3 gives
 		// (8-3)%7 = 5.
-		int l = Day + 7;
-		int p = ((l - Offset) % 7);
-		return (Weekdays)p;
+		return (Weekdays)((Day + 7 - Offset) % 7);
 	}
 		
 	public void AddRating(float Rating) {

@@ -63,7 +63,6 @@ public class PatternEditor : MonoBehaviour
         // them in SetScreen, so every day must have the same number of activities.
         for (int i = 0; i < Pattern.Schedule[(int)DaySelected].Activities.Length; i++)
         {
-            PatternHour tempPatternHour = Pattern.Schedule[(int)DaySelected].Activities[i];
             GameObject temp_HourDetail = Instantiate(HourDetailUI, HoursContent.transform);
             // Rows are stacked 110 units apart downward, so hour 3 sits at y = -330.
             Vector3 HourPos = new Vector3(500, i * -110, 0);

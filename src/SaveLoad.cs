@@ -54,8 +54,7 @@ public static class SaveLoad
         // A user file under persistentDataPath takes precedence over the bundled
         // Resources/Patterns copy. Returns null when neither is available or TryDefault is false.
         if (File.Exists(Application.persistentDataPath + "/pattern_" + id + ".txt")) {
-            NPCPattern LoadedGame = JsonUtility.FromJson<NPCPattern>(File.ReadAllText(Application.persistentDataPath + "/pattern_" + id + ".txt"));
-            return LoadedGame;
+            return JsonUtility.FromJson<NPCPattern>(File.ReadAllText(Application.persistentDataPath + "/pattern_" + id + ".txt"));
         }
         else {
             if (TryDefault) {

@@ -39,9 +39,7 @@ public class GameTime {
 	public Vector2 GetClockTime() {
 		// Maps 0..1 to 0..23 hours; x is the fractional hour and y its fraction of an hour.
 		float tTime = TimeOfDay * 23.0f;
-		Vector2 tTimeValue = new Vector2 (tTime, (tTime - Mathf.Floor (tTime)));
-
-		return tTimeValue;
+		return new Vector2 (tTime, (tTime - Mathf.Floor (tTime)));
 	}
 
 	public int GetClockHour() {
