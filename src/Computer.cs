@@ -109,16 +109,16 @@ public class Computer : Machine
     /// </summary>
     void SetScreenTo(GameObject Object, bool Front = false)
     {
-        float YPos = 0.5f;
+        float ZPos = 0.5f;
 
         if (Front)
         {
-            YPos = -0.05f;
+            ZPos = -0.05f;
         }
 
         if(Object)
         {
-            Object.transform.localPosition = new Vector3(Object.transform.localPosition.x, Object.transform.localPosition.y, YPos);
+            Object.transform.localPosition = new Vector3(Object.transform.localPosition.x, Object.transform.localPosition.y, ZPos);
         }
     }
 

@@ -213,11 +213,11 @@ public class LocationController : MonoBehaviour
         var pos = Location.GetPosition() + new Vector3(-0.5f, 1.2f, 0.5f);
 
         //Instantiate Item
-        var objectz = Instantiate(GO, pos, Quaternion.identity);
+        var NewItem = Instantiate(GO, pos, Quaternion.identity);
 
         //Set Stats
-        objectz.GetComponent<Item>().ItemName = ItemName;
-        objectz.GetComponent<Item>().Stats = GM.Catalog.GetItemStats(ItemName).Copy();
+        NewItem.GetComponent<Item>().ItemName = ItemName;
+        NewItem.GetComponent<Item>().Stats = GM.Catalog.GetItemStats(ItemName).Copy();
     }
 
     /// <summary>
@@ -255,12 +255,12 @@ public class LocationController : MonoBehaviour
                 return;
             }
 
-            var objectz = Instantiate(Ground.Objects.Object, Location.GetPosition(), Quaternion.identity);
+            var NewObject = Instantiate(Ground.Objects.Object, Location.GetPosition(), Quaternion.identity);
 
-            var Controller = objectz.GetComponent<BeansObject>();
+            var Controller = NewObject.GetComponent<BeansObject>();
 
-            objectz.transform.parent = this.transform;
-            GroundObject = objectz;
+            NewObject.transform.parent = this.transform;
+            GroundObject = NewObject;
 
             if (Controller){
                 Controller.Location = this;
@@ -270,7 +270,7 @@ public class LocationController : MonoBehaviour
             }
                 
 
-            GM.Catalog.SetMaterial(objectz, ObjectStats.Material);
+            GM.Catalog.SetMaterial(NewObject, ObjectStats.Material);
 
             if (!GM.State.Init)
             {
@@ -315,16 +315,14 @@ public class LocationController : MonoBehaviour
                 return;
             }
 
-            var b = Table.Objects.Object;
+            var NewObject = Instantiate(Table.Objects.Object, Location.GetPosition(), Quaternion.identity);
 
-            var o = Instantiate(b, Location.GetPosition(), Quaternion.identity);
-
-            var Controller = o.GetComponent<BeansObject>();
+            var Controller = NewObject.GetComponent<BeansObject>();
 
             // Some table and wall prefabs keep the controller on a child object, not on the root.
             if (!Controller)
             {
-                Controller = o.GetComponentInChildren<BeansObject>();
+                Controller = NewObject.GetComponentInChildren<BeansObject>();
             }
 
             if (Controller)
@@ -337,10 +335,10 @@ public class LocationController : MonoBehaviour
                 Controller.Start();
             }
 
-            o.transform.parent = this.transform;
-            TableObject = o;
+            NewObject.transform.parent = this.transform;
+            TableObject = NewObject;
 
-            GM.Catalog.SetMaterial(o, ObjectStats.Material);
+            GM.Catalog.SetMaterial(NewObject, ObjectStats.Material);
 
             if (GM.State.Init == false)
             {
@@ -376,15 +374,13 @@ public class LocationController : MonoBehaviour
                 return;
             }
 
-            var b = Wall.Objects.Object;
+            var NewObject = Instantiate(Wall.Objects.Object, Location.GetPosition(), Quaternion.identity);
 
-            var o = Instantiate(b, Location.GetPosition(), Quaternion.identity);
-
-            var Controller = o.GetComponent<BeansObject>();
+            var Controller = NewObject.GetComponent<BeansObject>();
 
             if (!Controller)
             {
-                Controller = o.GetComponentInChildren<BeansObject>();
+                Controller = NewObject.GetComponentInChildren<BeansObject>();
             }
 
             if (Controller)
@@ -394,10 +390,10 @@ public class LocationController : MonoBehaviour
                 Controller.WallItem = Wall;
             }
 
-            o.transform.parent = transform;
-            WallObject = o;
+            NewObject.transform.parent = transform;
+            WallObject = NewObject;
 
-            GM.Catalog.SetMaterial(o, ObjectStats.Material);
+            GM.Catalog.SetMaterial(NewObject, ObjectStats.Material);
 
             if (GM.State.Init == false)
             {
