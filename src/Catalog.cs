@@ -188,9 +188,9 @@ public class Catalog {
 		return null;
 	}
 
-	public Material GetMaterial (MaterialEnum ItemName) {
+	public Material GetMaterial (MaterialEnum MaterialName) {
 		foreach (CatMaterial material in this.Materials) {
-			if (material.MaterialName == ItemName) {
+			if (material.MaterialName == MaterialName) {
 				return material.Material;
 			}
 		}
