@@ -24,8 +24,7 @@ public class MilkMachine : Machine
             {
                 if (Point.Item != null && Point.Item.GetComponent<CupNormal>() != null)
                 {
-                    LiquidEnum Liquid = Point.Item.GetComponent<CupNormal>().CurrentLiquid;
-                    ResourceCosts += Liquid == LiquidEnum.Coffee ? CafeAuLaitCosts : (Liquid == LiquidEnum.Espresso ? CapuchinnoCosts : 0);
+                    ResourceCosts += MilkCosts(Point.Item.GetComponent<CupNormal>().CurrentLiquid);
                 }
             }
             if (HasResource(ResourceCosts))
@@ -42,6 +41,12 @@ public class MilkMachine : Machine
             GameController.DoNotification(new Notification("We didn't start", NotificationType.Message, 5, 0.8f));
         }
 
+    }
+
+    // The milk that a cup's drink takes: coffee and espresso have their costs, any other drink none.
+    private int MilkCosts(LiquidEnum Liquid)
+    {
+        return Liquid == LiquidEnum.Coffee ? CafeAuLaitCosts : (Liquid == LiquidEnum.Espresso ? CapuchinnoCosts : 0);
     }
 
     protected override IEnumerator DoMachine()
@@ -62,15 +67,14 @@ public class MilkMachine : Machine
                 if(Point.Item.GetComponent<CupNormal>() != null && (Point.Item.GetComponent<CupNormal>().CurrentLiquid == LiquidEnum.Coffee || Point.Item.GetComponent<CupNormal>().CurrentLiquid == LiquidEnum.Espresso))
                 {
                     var Liquid = Point.Item.GetComponent<CupNormal>().CurrentLiquid;
+                    ResourceCosts = MilkCosts(Liquid);
 
                     if(Liquid == LiquidEnum.Coffee)
                     {
                         ToCreate = LiquidEnum.CafeAuLait;
-                        ResourceCosts = CafeAuLaitCosts;
                     }else if(Liquid == LiquidEnum.Espresso)
                     {
                         ToCreate = LiquidEnum.Capuccino;
-                        ResourceCosts = CapuchinnoCosts;
                     }
 
                     GameController.DoNotification(new Notification("Started " + ToCreate.ToString(), NotificationType.Message, 5, 0.8f));
